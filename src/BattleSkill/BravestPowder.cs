@@ -1,0 +1,36 @@
+using BattleSystem;
+using System;
+using UnityEngine;
+
+namespace BattleSkill
+{
+    // 攻撃力、HP、回避上昇3増加、防御-2
+    class BravestPowder : ItemScript
+    {
+        /// <summary>
+        /// Uses left for this instance; at zero the action is removed from the user's item list.
+        /// </summary>
+        int limit = 1;
+        async override public Cysharp.Threading.Tasks.UniTask exec(ActionArgs args)
+        {
+
+            StateData stateData = StateList.getData( "BravestPowderBuffState");
+            State s = new State(args.task.user, stateData);
+
+            
+            args.task.user.AddState(s);
+
+            
+
+             // Removal happens before the log line, so the last use still prints its message.
+             limit--;
+            if(limit == 0){
+                 args.task.user.items.remAction(args.task.action);
+            }
+
+              await args.logView.Show("粉をキメて狂暴になった！");
+        }
+
+       
+    }
+}

@@ -1,0 +1,41 @@
+using BattleSystem;
+using System;
+using UnityEngine;
+
+namespace BattleSkill
+{
+    class DfnEnchantBurnFE : FieldEffectScript
+    {
+
+        override async public Cysharp.Threading.Tasks.UniTask exec(ActionArgs args)
+        {
+            
+          
+            await args.logView.Show(args.task.user.name + "に燃焼属性が付与される！");
+
+
+                ElementType element = ElementType.Burn;
+                // The check reads the user's element but writes the task's element.
+                if(args.task.user.element == ElementType.Nomal){
+                    args.task.element = element;
+
+                    StateData stateData = StateList.getData( "DfnEnchantBurnFEState");
+                    State s = new State(args.task.user, stateData, args.task);
+            
+                    // The state is created for the user but added to the target.
+                    args.task.target.AddState(s);
+                    
+
+                    
+                }else{
+                    await args.logView.Show("しかし別の属性をもっていた！");
+                }
+
+           
+
+
+        }
+
+       
+    }
+}

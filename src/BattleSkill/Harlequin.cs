@@ -1,0 +1,25 @@
+using BattleSystem;
+using System;
+using UnityEngine;
+
+namespace BattleSkill
+{
+    class Harlequin : MagicScript
+    {
+
+       
+        override async public Cysharp.Threading.Tasks.UniTask exec(ActionArgs args)
+        {
+            var v = args.effectView.Show(args.task.target, "CFXハーレキン");
+            await args.logView.Show("ふざけた一撃？！");
+           // A plain single hit with all modifiers zero and no element.
+           var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal );
+            
+           await args.damageView.Show(damage);
+
+          await v;
+        }
+
+       
+    }
+}

@@ -1,0 +1,13 @@
+namespace BattleSystem
+{
+	/// <summary>
+	/// Who an action targets.
+	/// </summary>
+	public enum TargetType
+	{
+		AllEnemies,
+		Enemy,
+		AllFriends,
+		Self
+	}
+}

@@ -1,0 +1,71 @@
+/*
+ * Loads the monster records of a list asset into a static list, filters them by period or rarity,
+ * and wraps a random pick in a new Enemy.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+using BattleSystem;
+
+public class MonsterList : ScriptableObject
+{
+    public List<MonsterData> List = new List<MonsterData>();
+    /// <summary>
+    /// Stays null until an asset is enabled, so every static method below fails before then.
+    /// </summary>
+    public static List<MonsterData> _List;
+    public static List<MonsterData> GetEnemy(Period period)
+    {
+        var result = new List<MonsterData>();
+        foreach (var i in _List)
+        {
+            if (i.period == period)
+            {
+                result.Add(i);
+            }
+        }
+        return result;
+    }
+    public static List<MonsterData> GetEnemy(Rarity rarity)
+    {
+        var result = new List<MonsterData>();
+        foreach (var i in _List)
+        {
+            if (i.rarity == rarity)
+            {
+                result.Add(i);
+            }
+        }
+        return result;
+    }
+
+
+    private void OnEnable()
+    {
+        _List = List;
+    }
+
+    public static Enemy GetRandomEnemy()
+    {
+        var random = new System.Random();
+        int ran = random.Next(_List.Count);
+        return new Enemy(_List[ran]);
+    }
+
+    public static Enemy GetRandomEnemy(Period period)
+    {
+        System.Random random = new System.Random();
+        // Filters first, then picks within the filtered list; when no monster has that period,
+        // Next(0) gives 0 and the indexer throws.
+        List<MonsterData> tempList = GetEnemy(period);
+        int ran = random.Next(tempList.Count);
+        return new Enemy(tempList[ran]);
+    }
+
+    public static Enemy GetRandomEnemy(Rarity rarity)
+    {
+        System.Random random = new System.Random();
+        List<MonsterData> tempList = GetEnemy(rarity);
+        int ran = random.Next(tempList.Count);
+        return new Enemy(tempList[ran]);
+    }
+}
