@@ -7,7 +7,6 @@ using Cysharp.Threading.Tasks;
 using System.Linq;
 using static System.Net.Mime.MediaTypeNames;
 using UnityEngine.SceneManagement;
-using Script.Select.MonikoComa;
 
 public class AniamtionList : MonoBehaviour
 {

@@ -38,14 +38,14 @@ public class RoomManager : MonoBehaviour
         }
         else
         {
-            foreach(RoomEvent roomEvent in Floor.GetRoomEvents())
+            for(int i = 0; i < 12; i++)
             {
+                RoomEvent roomEvent = Floor.GetRoomEvent(i);
                 // A null entry is the room cleared on the previous visit; it is refilled with a
-                // new event, then the record is reset to -1.
+                // new event.
                 if(roomEvent == null)
                 {
-                    RegeneRoom(Floor.GetClearedRoom());
-                    Floor.SetClearedRoom(-1);
+                    RegeneRoom(i);
                 }
                 else if(roomEvent.isCleared)
                 {
@@ -120,7 +120,7 @@ public class RoomManager : MonoBehaviour
         int num = array[UnityEngine.Random.Range(0, array.Length)];
         roomEvent.eventType = num;
         // A type whose serial bound is 0 makes the range empty and the returned serial is 0.
-        roomEvent.eventSerial = UnityEngine.Random.Range(0, numberRanges[num].Item3);
+        roomEvent.eventSerial = UnityEngine.Random.Range(0, numberRanges.First(r => r.Item1 == num).Item3);
 
         Floor.SetRoomEvent(roomNumber, roomEvent);
     }

@@ -44,8 +44,8 @@ public class Tester : MonoBehaviour
 
         for(int i = 0; i < enterButtons.Length; i++)
         {
-            // Cleared rooms (null events) cannot be entered.
-            if(Floor.GetRoomEvent(i) != null && enterButtons[i])
+            // Cleared rooms (null events) and closed floors (no list) cannot be entered.
+            if(Floor.GetRoomEvents()?[i] != null && enterButtons[i])
             {
                 Floor.SetPlayingRoom(i);
                 SceneManager.LoadScene("room");

@@ -27,7 +27,7 @@ namespace BattleSystem {
         /// Yields one frame before choosing, and the choice itself runs synchronously. Any comType
         /// value without a case below falls back to pattern11.
         /// </summary>
-        public async UniTask<(Action, Actor)> SelectAction(Enemy enemy, Team players, Team enemies)
+        public async UniTask<(Action action, Actor target)> SelectAction(Enemy enemy, Team players, Team enemies)
         {
             await UniTask.Yield();
             var args = new args(enemy, players, enemies);

@@ -8,6 +8,7 @@ namespace BattleSystem
 		AllEnemies,
 		Enemy,
 		AllFriends,
-		Self
+		Self,
+		Ally
 	}
 }

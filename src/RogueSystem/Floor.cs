@@ -202,4 +202,7 @@ namespace RogueSystem
         /// </summary>
         public FieldEffectData fieldEffectData;
     }
+
+    /// <summary>RoomEvent.eventTypeの番号値</summary>
+    public enum RoomEventType { Monster = 0, RareMonster = 1, Item = 2, Skill = 3, Shop = 4 }
 }
