@@ -1,0 +1,46 @@
+// Test helper: starts a scene through the host's builders and runs the frame loop, pressing keys
+// as a player would.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    /// <summary>Clears the engine, loads data/ once and starts the scene.</summary>
+    public static void Start(string scene, int seed = 1)
+    {
+        EngineLoop.Reset();
+        UnityEngine.Random.InitState(seed);
+        GameHost.Init();
+        SceneManager.LoadScene(scene);
+        EngineLoop.Step();
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            EngineLoop.Step();
+        }
+    }
+
+    /// <summary>Runs frames until the condition holds; fails after maxFrames.</summary>
+    public static void Until(Func<bool> condition, int maxFrames = 6000)
+    {
+        for (int i = 0; i < maxFrames && !condition(); i++)
+        {
+            EngineLoop.Step();
+        }
+        Assert.True(condition(), "条件が満たされませんでした");
+    }
+
+    /// <summary>Presses a key for one frame, then lets a few frames pass.</summary>
+    public static void Press(KeyCode key, int after = 2)
+    {
+        Input.Press(key);
+        Frames(1 + after);
+    }
+}
