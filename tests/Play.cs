@@ -44,3 +44,24 @@ public static class Play
         Frames(1 + after);
     }
 }
+
+public static class Run
+{
+    /// <summary>Loads data/ without starting a scene.</summary>
+    public static void Data()
+    {
+        EngineLoop.Reset();
+        GameHost.Init();
+    }
+
+    /// <summary>Runs frames until the UniTask is done and returns its result.</summary>
+    public static T Wait<T>(Cysharp.Threading.Tasks.UniTask<T> task)
+    {
+        var awaiter = task.GetAwaiter();
+        for (int i = 0; i < 6000 && !awaiter.IsCompleted; i++)
+        {
+            EngineLoop.Step();
+        }
+        return awaiter.GetResult();
+    }
+}
