@@ -128,30 +128,31 @@ public class RoomManager : MonoBehaviour
     //FieldEffectを(timeDir * 部屋番号)だけ移動
     public void ChangeRoom(int timeDir, int coef)
     {
-        var fieldArray = new FieldEffectData[12];
-        var dirArray = new FieldEffectData[12];
+        // 攻略済みで空の部屋(null)を除いた部屋の間で移動する
+        int[] rooms = Enumerable.Range(0, 12).Where(i => Floor.GetRoomEvent(i) != null).ToArray();
+        var fieldArray = new FieldEffectData[rooms.Length];
+        var dirArray = new FieldEffectData[rooms.Length];
 
-        for(int i = 0; i < 12; i++)
+        for(int i = 0; i < rooms.Length; i++)
         {
-            // Every room must have a non-null event here, or this read fails.
-            fieldArray[i] = Floor.GetRoomEvent(i).fieldEffectData;
+            fieldArray[i] = Floor.GetRoomEvent(rooms[i]).fieldEffectData;
         }
 
         // Any other timeDir leaves dirArray all null and wipes every room's field effect.
         if(timeDir == 1)
         {
-            Array.Copy(fieldArray, 12 - coef, dirArray, 0, coef);
-            Array.Copy(fieldArray, 0, dirArray, coef, 12 - coef);
+            Array.Copy(fieldArray, rooms.Length - coef, dirArray, 0, coef);
+            Array.Copy(fieldArray, 0, dirArray, coef, rooms.Length - coef);
         }
         else if(timeDir == -1)
         {
-            Array.Copy(fieldArray, 0, dirArray, 12 - coef, coef);
-            Array.Copy(fieldArray, coef, dirArray, 0, 12 - coef);
+            Array.Copy(fieldArray, 0, dirArray, rooms.Length - coef, coef);
+            Array.Copy(fieldArray, coef, dirArray, 0, rooms.Length - coef);
         }
 
-        for(int i = 0; i < 12; i++)
+        for(int i = 0; i < rooms.Length; i++)
         {
-            Floor.GetRoomEvent(i).fieldEffectData = dirArray[i];
+            Floor.GetRoomEvent(rooms[i]).fieldEffectData = dirArray[i];
         }
     }
 }

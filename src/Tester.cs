@@ -12,8 +12,7 @@ public class Tester : MonoBehaviour
     //enterButtonsは必ずFalseを維持すること. Trueにするのはinspectorのみ
     [SerializeField] bool[] enterButtons = new bool[12];
     /// <summary>
-    /// The slider shows the target clock position; Update turns by the difference from the last
-    /// one.
+    /// The slider shows the target clock position; Update turns one step a frame toward it.
     /// </summary>
     [SerializeField] [Range(-1, 1)] int clockSwitch;
     int temp;
@@ -38,8 +37,10 @@ public class Tester : MonoBehaviour
         //デバッグ用
         if(floorManager.isHandsChangable && clockSwitch != temp)
         {
-            floorManager.ChangeTime(clockSwitch - temp);
-            temp = clockSwitch;
+            // One step a frame: ChangeRoom shifts only by ±1.
+            int dir = System.Math.Sign(clockSwitch - temp);
+            floorManager.ChangeTime(dir);
+            temp += dir;
         }
 
         for(int i = 0; i < enterButtons.Length; i++)
