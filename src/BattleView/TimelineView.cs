@@ -116,7 +116,8 @@ namespace BattleView
 		/// <returns></returns>
 		public async UniTask Focus(int index)
 		{
-			while (Focuscoroutine(index))
+			// A focus still running when the rows are reset ends, or it would fight the next one forever.
+			while (index < prefabs.Count + insertPrefabCount && Focuscoroutine(index))
 				await UniTask.Yield(PlayerLoopTiming.FixedUpdate);
 		}
 		private bool Focuscoroutine(int index)
@@ -200,10 +201,12 @@ namespace BattleView
 
 		public async UniTask PickAsync(Task task)
 		{
+			await Focus(GetPrefabIndex(task));
+			// The row is found again: the turn may have ended, and the rows been reset, before the focus did.
 			int index = GetPrefabIndex(task);
-			await Focus(index);
+			if (index < 0)
+				return;
 			GameObject.Find("BGM").GetComponent<SoundEffect>().callSE("フォーカスタイムライン");
-			// Throws if the task has no row, because GetPrefabIndex then returns -1.
 			await prefabs[index].PickAsync();
 		}
 		public async UniTask ReplaceAsync(Task task1, Task task2)
