@@ -16,9 +16,8 @@ using Action = BattleSystem.Action;
 
 public class BattleTests
 {
-    static readonly Type ManagerType = typeof(BattleSetting).Assembly.GetType("BattleManager");
-    static Component Manager => GameObject.Find("BattleManager").GetComponent(ManagerType);
-    static Timeline Timeline => (Timeline)GameHost.Field(ManagerType, "timeline").GetValue(Manager);
+    static BattleManager Manager => GameObject.Find("BattleManager").GetComponent<BattleManager>();
+    static Timeline Timeline => (Timeline)GameHost.Field(typeof(BattleManager), "timeline").GetValue(Manager);
     static Player Player => (Player)GameHost.Setting.players.allMember[0];
     static List<Actor> Enemies => GameHost.Setting.enemies.allMember;
     static GameObject Selected => EventSystem.current.currentSelectedGameObject;
@@ -137,7 +136,7 @@ public class BattleTests
         Assert.Equal("攻撃", Selected.name);
         Keys(35, DownArrow, DownArrow, Return);
         Assert.All(GameObject.Find("UI/SelectAction/Unmasked Panel/Item").GetComponentsInChildren<ActionButtonView>(),
-            v => Assert.Equal(GameHost.Field(v.action.GetType(), "limit").GetValue(v.action).ToString(), Child(v, "Limit/text")));
+            v => Assert.Equal(((Item)v.action).limit.ToString(), Child(v, "Limit/text")));
 
         // 魔法: next page, back, pick the first and an enemy
         Keys(35, Escape, DownArrow, Return, DownArrow, DownArrow, DownArrow);
@@ -288,7 +287,7 @@ public class BattleTests
         theirs.time = Player.battleStatus.Sp = 0;
         Choose(0);
         Task mine = Timeline.tasks.Single(t => t.user == Player);
-        MethodInfo rate = ManagerType.GetMethod("GetSousaiRate", BindingFlags.NonPublic | BindingFlags.Instance);
+        MethodInfo rate = typeof(BattleManager).GetMethod("GetSousaiRate", BindingFlags.NonPublic | BindingFlags.Instance);
         Assert.Equal(100 - 20 * theirs.user.battleStatus.Size, rate.Invoke(Manager, new object[] { Timeline, mine }));
         Assert.Equal(0, rate.Invoke(Manager, new object[] { Timeline, theirs }));
         Menu();
@@ -324,7 +323,7 @@ public class BattleTests
     {
         Battle(2);
         Action item = Player.items.getList()[0];
-        GameHost.Field(item.GetType(), "limit").SetValue(item, 1);
+        ((Item)item).limit = 1;
         Choose(2);
         Menu();
         Assert.Contains("残り0回", EngineLoop.Logs);

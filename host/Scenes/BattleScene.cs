@@ -70,8 +70,7 @@ public static class BattleScene
         // タイムライン: 行の子1が技名、子2が使用者アイコン、子6が伏せ画像
         GameObject row = EngineLoop.CreatePrefab("Task");
         row.AddComponent<Canvas>();
-        Type taskViewType = typeof(TimelineView).Assembly.GetType("BattleView.TaskView", true);
-        Component taskView = row.AddComponent(taskViewType);
+        var taskView = row.AddComponent<TaskView>();
         string[] parts = { "Frame", "Text", "User", "Target", "Time", "Mark", "Secret" };
         for (int i = 0; i < parts.Length; i++)
         {
@@ -122,11 +121,10 @@ public static class BattleScene
         GameObject q = GameHost.Make("Q", ui, typeof(QView));
         GameHost.Set(q.GetComponent<QView>(), "Q", NewImage("Overlay", q.transform));
 
-        Type managerType = typeof(BattleSetting).Assembly.GetType("BattleManager", true);
-        GameObject manager = GameHost.Make("BattleManager", null, managerType, typeof(SentoKaiseki));
+        GameObject manager = GameHost.Make("BattleManager", null, typeof(BattleManager), typeof(SentoKaiseki));
         GameHost.Set(manager.GetComponent<SentoKaiseki>(), "kaisekiCanvas", kaiseki);
-        GameHost.Set(manager.GetComponent(managerType), "setting", GameHost.Setting);
-        GameHost.Set(manager.GetComponent(managerType), "targetView", target.GetComponent<UISelectTarget>());
+        GameHost.Set(manager.GetComponent<BattleManager>(), "setting", GameHost.Setting);
+        GameHost.Set(manager.GetComponent<BattleManager>(), "targetView", target.GetComponent<UISelectTarget>());
     }
 
     /// <summary>A command slot canvas: six command buttons under Mask/GameObject/BackGround/Commands, next/back and EscBack.</summary>

@@ -9,12 +9,10 @@ public static class TitleScene
     public static void Build()
     {
         GameHost.AddLoadActionData();
-        Type menuType = typeof(BattleSetting).Assembly.GetType("SelectMenu", true);
-        Type selectType = typeof(BattleSetting).Assembly.GetType("UISelectCharacter", true);
 
         // キャラクターボタン: 子0は選択中に光る画像
         GameObject character = EngineLoop.CreatePrefab("Character");
-        foreach (Type t in new[] { typeof(Button), typeof(Image), selectType })
+        foreach (Type t in new[] { typeof(Button), typeof(Image), typeof(UISelectCharacter) })
         {
             character.AddComponent(t);
         }
@@ -27,7 +25,7 @@ public static class TitleScene
             GameHost.Make(name, canvas, typeof(TextMeshProUGUI));
         }
 
-        Component menu = GameHost.Make("SelectMenu", null, menuType).GetComponent(menuType);
+        var menu = GameHost.Make("SelectMenu", null, typeof(SelectMenu)).GetComponent<SelectMenu>();
         GameHost.Set(menu, "CharacterPrefab", character);
         GameHost.Set(menu, "team", GameHost.Setting);
     }
