@@ -138,6 +138,19 @@ public class RuleTests
         Assert.Equal((int)(Calc.calcDamage(200, 50, 1, attack.factor) * 1.5), Run.Wait(target.Damage(flow, null, Atk: 200)).value);
     }
 
+    [Fact]
+    public void AStateOfTheTargetChangesTheDamageItTakes()
+    {
+        Play.Start("BatteScene");
+        var args = new SkillScriptArgs(null, UnityEngine.GameObject.Find("Log").GetComponent<BattleView.LogView>(), null, null, null, null);
+        Enemy user = Monster(0, "瞬撃"), target = Monster(0, "瞬撃");
+        user.battleStatus.Sat = 0;
+        Task task = new Task(Attack("瞬撃"), user, target, null, null);
+        int full = Run.Wait(target.Damage(task, args)).value;
+        target.AddState(new State(user, StateList.getData("DualProtectState")));
+        Assert.Equal(full / 2, Run.Wait(target.Damage(task, args)).value);
+    }
+
     static int CheapestPicks(Enemy enemy, Team enemies, int draws)
     {
         var com = new COM();
