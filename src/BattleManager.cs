@@ -145,7 +145,8 @@ internal class BattleManager : MonoBehaviour
             await timelineView.ResetAsync(player, timeline, player.vision); //有効範囲表示
             SPView.SetSpUI(player.battleStatus.Sp);
 
-            while (player.battleStatus.Sp >= minSp) //sp残量がスキル最小値以上なら
+            // The pending penalty is paid with the next action, as the menu counts it.
+            while (player.battleStatus.Sp >= minSp + player.battleStatus.costPenalty) //sp残量がスキル最小値以上なら
             {
                 player.skills.ResetAdditionalCost();
                 //プレイヤーの選択

@@ -22,8 +22,7 @@ namespace BattleSkill
                     StateData stateData = StateList.getData( "DfnEnchantBurnFEState");
                     State s = new State(args.task.user, stateData, args.task);
             
-                    // The state is created for the user but added to the target.
-                    args.task.target.AddState(s);
+                    args.task.user.AddState(s);
                     
 
                     
