@@ -337,6 +337,30 @@ public class BattleTests
     }
 
     [Fact]
+    public void PendingPenaltyEndsInputAndMagmaBurnsTheUserOfAnAllEnemiesAttack()
+    {
+        Action nagi = null;
+        Battle(0, () =>
+        {
+            Player.skills.getList().Insert(0, nagi = AttackList.getData("薙ぎ払い").getInstance());
+            SturdyAll();
+        });
+        Timeline.tasks.ForEach(t => t.time = -1);
+        Timeline.fe = new FieldEffect(FieldEffectList.getData("マグマ"));
+        Timeline.feIndex = Enumerable.Range(0, 99).ToList();
+        int minSp = Player.skills.GetMinSp();
+        Player.battleStatus.Sp = nagi.cost + minSp;
+        Player.battleStatus.costPenalty = 0;
+        Choose(0);
+        // 残りSPが最安値でもペナルティ分が足りなければ入力は終わる
+        Play.Until(() => Turns > 0);
+        Assert.Equal((minSp, 1), (Player.battleStatus.Sp, Player.battleStatus.costPenalty));
+        Menu();
+        Assert.Contains(Player.name + "の属性付与が解除された。", EngineLoop.Logs);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void WinLoseAndFiveChuStatesEndTheBattle()
     {
         foreach (string end in new[] { "YOU WIN", "YOU LOSE", "おどってないよるをしらない！WIN！" })
