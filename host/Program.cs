@@ -21,7 +21,7 @@ public static class Program
         EngineLoop.SelectionChanged += selected =>
         {
             TMP_Text text = selected == null ? null : selected.GetComponentInChildren<TMP_Text>();
-            if (text != null)
+            if (!string.IsNullOrEmpty(text?.text))
             {
                 Console.WriteLine("> " + text.text);
             }
@@ -63,7 +63,7 @@ public static class Program
     /// <summary>Runs one input line; false ends the program.</summary>
     public static bool Run(string command)
     {
-        if (command == "" )
+        if (command == "")
         {
             return true;
         }
