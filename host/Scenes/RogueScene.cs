@@ -1,5 +1,5 @@
 // Builds the "rogue" scene: the floor of twelve rooms, its clock and the Inspector test hooks.
-using System;
+using System.Linq;
 using UnityEngine;
 
 public static class RogueScene
@@ -14,15 +14,7 @@ public static class RogueScene
         GameHost.Make("ClockHandler", null, typeof(ClockHandler));
 
         var roomManager = GameHost.Make("RoomManager", null, typeof(RoomManager));
-        Type rangeType = typeof(RoomManager).Assembly.GetType("EventRange");
-        Array ranges = Array.CreateInstance(rangeType, Ranges.Length);
-        for (int i = 0; i < Ranges.Length; i++)
-        {
-            object range = Activator.CreateInstance(rangeType);
-            GameHost.Set(range, "regeneRateWaight", Ranges[i][0]);
-            GameHost.Set(range, "randomRange", new[] { Ranges[i][1], Ranges[i][2] });
-            ranges.SetValue(range, i);
-        }
+        EventRange[] ranges = Ranges.Select(r => new EventRange { regeneRateWaight = r[0], randomRange = new[] { r[1], r[2] } }).ToArray();
         GameHost.Set(roomManager.GetComponent<RoomManager>(), "eventRanges", ranges);
         for (int i = 0; i < 12; i++)
         {
