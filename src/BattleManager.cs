@@ -312,8 +312,8 @@ internal class BattleManager : MonoBehaviour
 
             //ボスチェック
             int check = 0;
-            // Five or more ChuState states on the player end the battle as a win, with no rewards
-            // and no scene change.
+            // Five or more ChuState states on the player end the battle as a win, with no rewards,
+            // and return to Title.
             foreach (State i in player.battleStatus.states)
             {
                 if (i.name == "ChuState")
@@ -324,6 +324,7 @@ internal class BattleManager : MonoBehaviour
             if (check >= 5)
             {
                 Debug.Log("おどってないよるをしらない！WIN！");
+                SceneManager.LoadScene("Title");
                 break;
             }
 

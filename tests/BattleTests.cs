@@ -319,15 +319,20 @@ public class BattleTests
     }
 
     [Fact]
-    public void ItemGoesAtZeroUsesAndGomenneDanceCostsThreeForKomakusa()
+    public void ItemGoesAtZeroUsesItsShortSlotHasNoNextAndGomenneDanceCostsThreeForKomakusa()
     {
         Battle(2);
+        Player.items.getList().RemoveRange(4, Player.items.getList().Count - 4);
         Action item = Player.items.getList()[0];
         ((Item)item).limit = 1;
         Choose(2);
         Menu();
         Assert.Contains("残り0回", EngineLoop.Logs);
         Assert.DoesNotContain(item, Player.items.getList());
+        // 4つ未満になったスロットに▼は出ない
+        Keys(35, DownArrow, DownArrow, Return);
+        Assert.Null(GameObject.Find("UI/SelectAction/Unmasked Panel/Item/Mask/GameObject/BackGround/Next"));
+        Keys(35, Escape);
         int sp = Player.battleStatus.Sp, penalty = Player.battleStatus.costPenalty;
         Action dance = Choose(0, Player.skills.getList(ActionType.Attack).FindIndex(a => a.name == "ごめんねダンス"));
         Play.Until(() => Player.battleStatus.Sp != sp);
@@ -355,13 +360,15 @@ public class BattleTests
         // 残りSPが最安値でもペナルティ分が足りなければ入力は終わる
         Play.Until(() => Turns > 0);
         Assert.Equal((minSp, 1), (Player.battleStatus.Sp, Player.battleStatus.costPenalty));
+        Play.Until(() => Player.element == ElementType.Burn);
         Menu();
+        Assert.Equal(ElementType.Nomal, Player.element);
         Assert.Contains(Player.name + "の属性付与が解除された。", EngineLoop.Logs);
         Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
-    public void WinLoseAndFiveChuStatesEndTheBattle()
+    public void WinLoseAndFiveChuStatesEndTheBattleAndReturnToTitle()
     {
         foreach (string end in new[] { "YOU WIN", "YOU LOSE", "おどってないよるをしらない！WIN！" })
         {
@@ -378,7 +385,7 @@ public class BattleTests
             Play.Until(() => EngineLoop.Logs.Contains(end));
             Play.Frames(300);
             Assert.Equal((end == "YOU WIN" ? "victory" : end == "YOU LOSE" ? "gameover" : "battle_riphals", 1), (bgm.cueName, Turns));
-            Assert.Equal(end[0] == 'お' ? "BatteScene" : "Title", EngineLoop.ActiveSceneName);
+            Assert.Equal("Title", EngineLoop.ActiveSceneName);
             Assert.Equal(end == "YOU WIN" ? Enemies.Sum(e => ((Enemy)e).BaseExp) : 0, player.exp);
             Assert.Empty(EngineLoop.Errors);
         }

@@ -15,9 +15,8 @@ namespace BattleSkill
 
 
                 ElementType element = ElementType.Burn;
-                // The check reads the user's element but writes the task's element.
                 if(args.task.user.element == ElementType.Nomal){
-                    args.task.element = element;
+                    args.task.user.element = element;
 
                     StateData stateData = StateList.getData( "DfnEnchantBurnFEState");
                     State s = new State(args.task.user, stateData, args.task);

@@ -209,6 +209,7 @@ namespace BattleView {
             GameObject.Find("BGM").GetComponent<SoundEffect>().callSE("選択");
 
             operating = true;
+            canvas.GetComponentInChildren<MoveCommand>().SetFirstButton();
 
             // コマンドのボタンを触れるようにする
             int slotcounter = 0;
