@@ -11,6 +11,6 @@ namespace BattleSystem
         [InspectorName("燃焼")] Burn,
         [InspectorName("流動")] Flow,
         [InspectorName("結晶")] Crystal,
-        Byoudou,
+        [InspectorName("平等")] Byoudou,
     }
 }
