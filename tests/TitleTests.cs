@@ -12,6 +12,8 @@ public class TitleTests
     public void SelectShowsPlayersMovesOneStepAndStartsBattle()
     {
         Play.Start("Title");
+        // 最初のフレームから一人目が選ばれて見える
+        Assert.True(GameObject.Find("player").transform.GetChild(0).Find("Select").GetComponent<UnityEngine.UI.Image>().enabled);
         Play.Frames(2);
         string[] names = PlayerList._List.Select(p => p.name).ToArray();
         Assert.Equal(names.Length, GameObject.Find("player").transform.childCount);

@@ -1,4 +1,4 @@
-// Stand-in for CRI ADX2's sound source component: holds the cue and volume; Play and Stop set isPlaying.
+// Stand-in for CRI ADX2's sound source component: holds the cue and volume; nothing is played.
 using UnityEngine;
 
 namespace CriWare
@@ -8,10 +8,8 @@ namespace CriWare
         public string cueName = "";
         public float volume = 1;
 
-        public bool isPlaying { get; private set; }
+        public void Play() { }
 
-        public void Play() => isPlaying = true;
-
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
     }
 }

@@ -46,19 +46,17 @@ namespace DG.Tweening
         readonly Action<float> setter;
         readonly float endValue;
         readonly float duration;
-        readonly bool snapping;
         bool started;
         float from;
         float to;
 
-        internal Tweener(UnityEngine.Object target, Func<float> getter, Action<float> setter, float endValue, float duration, bool snapping)
+        internal Tweener(UnityEngine.Object target, Func<float> getter, Action<float> setter, float endValue, float duration)
         {
             this.target = target;
             this.getter = getter;
             this.setter = setter;
             this.endValue = endValue;
             this.duration = duration;
-            this.snapping = snapping;
         }
 
         internal override float Duration => duration;
@@ -79,7 +77,7 @@ namespace DG.Tweening
             }
             bool finished = time >= duration - 0.0001f;
             float v = finished ? to : from + (to - from) * time / duration;
-            setter(snapping ? (float)Math.Round(v) : v);
+            setter(v);
             if (finished)
             {
                 end.Finish(null);
@@ -164,16 +162,16 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration)
         {
             return new Tweener(target, () => target.anchoredPosition.x,
-                v => target.anchoredPosition = new Vector2(v, target.anchoredPosition.y), endValue, duration, snapping);
+                v => target.anchoredPosition = new Vector2(v, target.anchoredPosition.y), endValue, duration);
         }
 
-        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
             return new Tweener(target, () => target.anchoredPosition.y,
-                v => target.anchoredPosition = new Vector2(target.anchoredPosition.x, v), endValue, duration, snapping);
+                v => target.anchoredPosition = new Vector2(target.anchoredPosition.x, v), endValue, duration);
         }
 
         /// <summary>Plays t after everything already in the sequence.</summary>

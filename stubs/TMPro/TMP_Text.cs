@@ -5,15 +5,13 @@ namespace TMPro
 {
     public enum TextOverflowModes
     {
-        Overflow,
-        Ellipsis,
-        Truncate
+        Overflow
     }
 
     public class TMP_Text : Graphic
     {
         public virtual string text { get; set; } = "";
-        public int maxVisibleCharacters { get; set; } = 99999;
+        public int maxVisibleCharacters { get; set; } = int.MaxValue;
         public TextOverflowModes overflowMode { get; set; }
 
         public void SetText(string sourceText)

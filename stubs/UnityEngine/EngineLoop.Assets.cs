@@ -14,7 +14,7 @@ namespace UnityEngine
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (src is null)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate was given no object to copy.");
             }
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneTree(src, map);
@@ -199,10 +199,6 @@ namespace UnityEngine
             if (t == typeof(float))
             {
                 return e.GetSingle();
-            }
-            if (t == typeof(double))
-            {
-                return e.GetDouble();
             }
             if (t == typeof(bool))
             {

@@ -58,7 +58,7 @@ namespace UnityEngine
         /// <summary>Makes a template object that is not in the scene (not found, not updated, no Awake).</summary>
         public static GameObject CreatePrefab(string name) => new GameObject(name, false);
 
-        /// <summary>Runs one frame, as laid out in DESIGN.md: input; Start; FixedUpdate and its queue;
+        /// <summary>Runs one frame, as laid out in DESIGN.md: input; Start, also of what a Start made; FixedUpdate and its queue;
         /// coroutines and tickers; Update, the UI input module, the Update queue; continuations posted
         /// to the loop's SynchronizationContext (installed during Step) up to this point; Destroy;
         /// a requested scene load; time advances 1/60 s.</summary>
@@ -73,14 +73,19 @@ namespace UnityEngine
                     LoadPending();
                 }
                 Input.BeginFrame();
-                foreach (MonoBehaviour mb in Behaviours())
+                // Behaviours made by a Start get theirs in the same phase.
+                for (bool more = true; more; )
                 {
-                    if (mb.awoken && mb.enableCalled && !mb.started && !mb.destroyed)
+                    more = false;
+                    foreach (MonoBehaviour mb in Behaviours())
                     {
-                        mb.started = true;
-                        if (SendMessage(mb, "Start") is IEnumerator e)
+                        if (mb.awoken && mb.enableCalled && !mb.started && !mb.destroyed)
                         {
-                            StartCoroutine(mb, e);
+                            mb.started = more = true;
+                            if (SendMessage(mb, "Start") is IEnumerator e)
+                            {
+                                StartCoroutine(mb, e);
+                            }
                         }
                     }
                 }
@@ -183,7 +188,7 @@ namespace UnityEngine
         {
             if (!scenes.ContainsKey(name))
             {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered.");
+                Debug.LogError("No scene named '" + name + "' is registered with the host.");
                 return;
             }
             pendingScene = name;
@@ -216,7 +221,7 @@ namespace UnityEngine
             building = false;
             foreach (GameObject r in roots.ToArray())
             {
-                if (r.activeSelf)
+                if (r.active)
                 {
                     Activate(r, true);
                 }
@@ -438,7 +443,7 @@ namespace UnityEngine
         {
             if (!owner.gameObject.activeInHierarchy || !owner.gameObject.InScene)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine on '" + owner.name + "', which is inactive: nothing runs.");
                 return null;
             }
             var co = new Coroutine { owner = owner };

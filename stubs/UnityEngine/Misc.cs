@@ -37,8 +37,6 @@ namespace UnityEngine
 
     public enum CursorLockMode
     {
-        None,
-        Locked,
         Confined
     }
 
@@ -92,16 +90,8 @@ namespace UnityEngine
         protected internal override bool keepWaiting => Time.time < end;
     }
 
-    // An IEnumerator that yields while keepWaiting is true.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        void IEnumerator.Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
+    // An IEnumerator that yields until the predicate is true.
+    public sealed class WaitUntil : IEnumerator
     {
         readonly Func<bool> predicate;
 
@@ -110,7 +100,9 @@ namespace UnityEngine
             this.predicate = predicate;
         }
 
-        public override bool keepWaiting => !predicate();
+        public object Current => null;
+        public bool MoveNext() => !predicate();
+        void IEnumerator.Reset() { }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -129,21 +121,18 @@ namespace UnityEngine
     // The engine gives each scene one camera, "Main Camera" at (0, 1, -10), looking along +z.
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
-
         public static Camera main { get; internal set; }
     }
 
     public static class RectTransformUtility
     {
-        // Perspective projection onto a 1920x1080 screen (camera rotation ignored).
+        // Perspective projection with a 60 degree field of view onto a 1920x1080 screen (camera rotation ignored).
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
             Vector3 camPos = cam != null ? cam.transform.position : Vector3.zero;
-            float fov = cam != null ? cam.fieldOfView : 60;
             Vector3 d = worldPoint - camPos;
             float z = Math.Abs(d.z) < 1e-4f ? 1e-4f : d.z;
-            float f = 540 / (float)Math.Tan(fov * Math.PI / 360);
+            float f = 540 / (float)Math.Tan(Math.PI / 6);
             return new Vector2(960 + d.x / z * f, 540 + d.y / z * f);
         }
     }
@@ -166,12 +155,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture?.name ?? "" };
+            return new Sprite { name = texture?.name ?? "" };
         }
     }
 
@@ -233,7 +219,7 @@ namespace UnityEngine
 
         public MainModule main => new MainModule(this);
 
-        public bool IsAlive(bool withChildren = true) => loop || Time.time - startTime < duration;
+        public bool IsAlive(bool withChildren) => loop || Time.time - startTime < duration;
 
         internal override void OnCloned() => startTime = Time.time;
 
@@ -242,16 +228,15 @@ namespace UnityEngine
 
     public class AudioClip : Object { }
 
-    // Nothing is played: Play marks it playing until Stop.
+    // Nothing is played.
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
-        public bool isPlaying { get; private set; }
 
-        public void Play() => isPlaying = true;
+        public void Play() { }
 
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
     }
 
     public class Canvas : Behaviour

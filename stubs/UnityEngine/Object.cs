@@ -60,12 +60,6 @@ namespace UnityEngine
         {
             return EngineLoop.Clone(original, parent, position, rotation);
         }
-
-        // First component of type T on an active object of the scene.
-        public static T FindObjectOfType<T>() where T : class
-        {
-            return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
-        }
     }
 
     public sealed class GameObject : Object
@@ -88,7 +82,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
         // True when the object belongs to the running scene (not a prefab, not destroyed).
@@ -162,23 +155,23 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            Collect(this, includeInactive, list);
+            Collect(this, list);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject g, bool includeInactive, List<T> list)
+        static void Collect<T>(GameObject g, List<T> list)
         {
-            if (!includeInactive && !g.activeInHierarchy)
+            if (!g.activeInHierarchy)
             {
                 return;
             }
             list.AddRange(g.components.Where(c => !c.destroyed).OfType<T>());
             foreach (Transform child in g.transform.children)
             {
-                Collect(child.gameObject, includeInactive, list);
+                Collect(child.gameObject, list);
             }
         }
 
@@ -237,7 +230,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
 
         // Engine hooks: after a clone is made, and when the object becomes active.
@@ -288,7 +281,7 @@ namespace UnityEngine
             var m = EngineLoop.FindMessage(GetType(), methodName);
             if (m == null)
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.LogError("StartCoroutine: " + GetType().Name + " has no method '" + methodName + "'.");
                 return null;
             }
             return StartCoroutine((IEnumerator)m.Invoke(this, null));

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World,
         Self
     }
 
@@ -16,7 +15,7 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion rotation = Quaternion.identity;
+        public Quaternion rotation = new Quaternion(0, 0, 0, 1);
 
         internal Transform() { }
 
@@ -109,8 +108,6 @@ namespace UnityEngine
             _parent.children.Insert(System.Math.Clamp(index, 0, _parent.children.Count), this);
         }
 
-        public int GetSiblingIndex() => _parent is null ? 0 : _parent.children.IndexOf(this);
-
         // Finds a child (including inactive ones) by name or by a path "a/b/c".
         public Transform Find(string n)
         {
@@ -126,10 +123,9 @@ namespace UnityEngine
             return t;
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        public void Rotate(Vector3 eulers, Space relativeTo)
         {
-            Quaternion q = Quaternion.Euler(eulers);
-            rotation = relativeTo == Space.Self ? rotation * q : q * rotation;
+            rotation = rotation * Quaternion.Euler(eulers);
         }
     }
 

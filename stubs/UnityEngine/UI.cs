@@ -15,8 +15,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => calls.Add(call);
 
-        public void RemoveAllListeners() => calls.Clear();
-
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())
@@ -79,8 +77,6 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData
     {
-        public EventSystem currentInputModule => EventSystem.current;
-        public GameObject selectedObject => EventSystem.current?.currentSelectedGameObject;
     }
 
     public interface ISelectHandler
