@@ -82,8 +82,13 @@ public class MoveCommand : MonoBehaviour
         // the start position.
         if (movepos)
         {
-            // Interactability is not flipped back here, unlike gotoBack.
+            // The groups swap back as in gotoBack, unless a closing menu has already disabled them all.
             gameObject.GetComponent<RectTransform>().DOAnchorPosY(-100, 0.1f).SetRelative();
+            bool open = System.Array.Exists(buttons, b => b.interactable);
+            for (int i = 0; i < buttons.Length && open; i++)
+            {
+                buttons[i].interactable = !buttons[i].interactable;
+            }
         }
         movepos = false;
     }

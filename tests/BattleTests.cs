@@ -383,11 +383,44 @@ public class BattleTests
             player.battleStatus.Sp = 0;
             Choose(0);
             Play.Until(() => EngineLoop.Logs.Contains(end));
-            Play.Frames(300);
+            Play.Until(() => EngineLoop.ActiveSceneName == "Title");
             Assert.Equal((end == "YOU WIN" ? "victory" : end == "YOU LOSE" ? "gameover" : "battle_riphals", 1), (bgm.cueName, Turns));
             Assert.Equal("Title", EngineLoop.ActiveSceneName);
             Assert.Equal(end == "YOU WIN" ? Enemies.Sum(e => ((Enemy)e).BaseExp) : 0, player.exp);
             Assert.Empty(EngineLoop.Errors);
         }
+    }
+
+    [Fact]
+    public void LogLinesStayUnlessReturnIsHeld()
+    {
+        Battle();
+        var log = Find<LogView>("UI/Log");
+        var shown = log.Show("一行目");
+        Play.Frames(60);
+        Assert.False(shown.GetAwaiter().IsCompleted);
+        Play.Frames(10);
+        Assert.True(shown.GetAwaiter().IsCompleted);
+        Input.Hold(Return, true);
+        Play.Frames(1);
+        Assert.True(log.Show("二行目").GetAwaiter().IsCompleted);
+        Input.Hold(Return, false);
+    }
+
+    [Fact]
+    public void AGreyedSecondPageCommandSlidesTheMenuBackWithTheFirstPageUsable()
+    {
+        Battle(1);
+        Transform commands = GameObject.Find("UI/SelectAction/Unmasked Panel/Magic/Mask/GameObject/BackGround/Commands").transform;
+        Button Command(int i) => commands.GetChild(i).GetComponent<Button>();
+        // 払えないコマンド（SetOptions が灰色にしたもの）
+        Command(3).GetComponent<ActionButtonView>().active = false;
+        Keys(35, DownArrow, Return, DownArrow, DownArrow, DownArrow);
+        Keys(20, Return);
+        Assert.Equal("Command3", Selected.name);
+        Keys(20, Return);
+        Assert.Equal((true, false), (Command(0).interactable, Command(3).interactable));
+        Assert.NotNull(GameObject.Find("UI/SelectAction/Unmasked Panel/Magic/Mask/GameObject/BackGround/Next"));
+        Assert.Empty(EngineLoop.Errors);
     }
 }

@@ -28,7 +28,7 @@ public static class Play
     }
 
     /// <summary>Runs frames until the condition holds; fails after maxFrames.</summary>
-    public static void Until(Func<bool> condition, int maxFrames = 6000)
+    public static void Until(Func<bool> condition, int maxFrames = 60000)
     {
         for (int i = 0; i < maxFrames && !condition(); i++)
         {

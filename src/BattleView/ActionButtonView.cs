@@ -52,7 +52,7 @@ public class ActionButtonView : MonoBehaviour,ISelectHandler,IDeselectHandler,IS
     #endregion
     /// <summary>
     /// The setter redraws the whole button, so a new action shows at once. The redraw reads
-    /// helpText, which is only filled in Start.
+    /// helpText, which Awake fills, so the setter works right after the button is made.
     /// </summary>
     public Action action
     {
@@ -64,7 +64,7 @@ public class ActionButtonView : MonoBehaviour,ISelectHandler,IDeselectHandler,IS
         }
     }
 
-    void Start(){
+    void Awake(){
         helpText = SkillHelp.GetComponentInChildren<TMP_Text>();
         helpTextRect = helpText.GetComponent<RectTransform>();
         helpRect = SkillHelp.GetComponent<RectTransform>();
@@ -86,7 +86,7 @@ public class ActionButtonView : MonoBehaviour,ISelectHandler,IDeselectHandler,IS
 	    SoundEffect command = GameObject.Find("BGM").GetComponent<SoundEffect>();
         
         skillname = gameObject.GetComponentInChildren<TMP_Text>();
-        // A preview runs only once Start has found the help text and the button shows a skill
+        // A preview runs only once Awake has found the help text and the button shows a skill
         // name.
         if(helpText != null&&skillname.text!=""){
             
@@ -128,6 +128,8 @@ public class ActionButtonView : MonoBehaviour,ISelectHandler,IDeselectHandler,IS
         // 説明テキストが長い場合はメソッドを実行
         int textlimit = 25;
         // Only a help text longer than 25 characters scrolls. Shorter text stays where it is.
+        // The previous action's scroll stops first, so only one runs.
+        StopAllCoroutines();
         if(help.Length>textlimit){
             StartCoroutine(movetext());
         }

@@ -59,8 +59,8 @@ namespace BattleView
             {
                 logTMP.maxVisibleCharacters = i;
             }
-            // The 1.1 second pause happens only while Return is held.
-            if (Input.GetKey(KeyCode.Return))
+            // Each line stays 1.1 seconds; holding Return skips the pause.
+            if (!Input.GetKey(KeyCode.Return))
                 await UniTask.Delay(1100, DelayType.DeltaTime, PlayerLoopTiming.Update, new System.Threading.CancellationToken());
         }
     }

@@ -20,7 +20,7 @@ namespace BattleView
 			prefabs = new List<TaskView>();
 		}
 		private Timeline timeline;
-		private int max;
+		private int max = 200;
 		public bool locked = false;
 		private float scrollspeed = 8f;
 		private List<Task> predictTasks;
@@ -214,7 +214,9 @@ namespace BattleView
 			int n1 = GetPrefabIndex(task1);
 			int n2 = GetPrefabIndex(task2);
 			// Both indices are taken before any change, so each task is reinserted at the other's
-			// former slot.
+			// former slot. task1 is made the earlier row, so the second Remove, which takes the last
+			// match, finds task2's old row.
+			if (n1 > n2) (task1, task2, n1, n2) = (task2, task1, n2, n1);
 			await Remove(task1);
 			await Insert(task2, n1);
 			await Remove(task2);

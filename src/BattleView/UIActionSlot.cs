@@ -51,6 +51,7 @@ namespace BattleView
 			for (int i = 0; i < slot.Count; ++i) {
 				// Always true inside this loop, and command must hold at least slot.Count buttons.
 				if (i < slot.Count) {
+					command[i].gameObject.SetActive(true);
 					TMP_Text text = command[i].GetComponentInChildren<TMP_Text>();
 					ActionButtonView button = command[i].GetComponent<ActionButtonView>();
 					// A move is affordable only if Sp covers its cost plus costPenalty; for
@@ -73,12 +74,10 @@ namespace BattleView
 				}
 			}
 
-			// Surplus buttons are destroyed for good, so a later call with a longer slot list will
-			// run out of buttons.
+			// Surplus buttons are hidden, so a later call with a longer slot list shows them again.
 			for (int i = command.Count - 1; i >= slot.Count; i--) {
 				Button b = command[i];
-				command.RemoveAt(i);
-				Destroy(b.gameObject);
+				b.gameObject.SetActive(false);
 			}
 		}
 

@@ -453,6 +453,14 @@ namespace UnityEngine
             return co;
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine co in coroutines)
+            {
+                co.done |= co.owner == owner;
+            }
+        }
+
         // Runs the coroutine until it waits; a yielded IEnumerator runs nested, a YieldInstruction
         // is checked again from the next frame on, anything else waits one frame.
         static void Advance(Coroutine co)

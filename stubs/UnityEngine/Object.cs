@@ -276,6 +276,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
 
+        public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
+
         public Coroutine StartCoroutine(string methodName)
         {
             var m = EngineLoop.FindMessage(GetType(), methodName);
