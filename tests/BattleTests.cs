@@ -58,6 +58,13 @@ public class BattleTests
         Enemies.ForEach(e => Sturdy(e));
     }
 
+    /// <summary>The enemies' tasks become plain attacks after the player's, and no field effect fires.</summary>
+    static void PlainEnemies()
+    {
+        Timeline.tasks.ForEach(t => (t.time, t.action) = (-1, AttackList.getData("瞬撃").getInstance()));
+        Timeline.feIndex = new List<int>();
+    }
+
     /// <summary>Runs until the command menu waits on 攻撃 or the battle is over.</summary>
     static void Menu() => Play.Until(() => !InBattle || Selected?.name == "攻撃");
 
@@ -389,6 +396,116 @@ public class BattleTests
             Assert.Equal(end == "YOU WIN" ? Enemies.Sum(e => ((Enemy)e).BaseExp) : 0, player.exp);
             Assert.Empty(EngineLoop.Errors);
         }
+    }
+
+    [Fact]
+    public void PowderBuffAndSutemiRecoilAreUndoneAtTurnEnd()
+    {
+        Battle(0, () =>
+        {
+            SturdyAll();
+            Player.battleStatus.states.Clear();
+            Player.items.getList()[0] = ItemList.getData("ブレイブパウダー").getInstance();
+            Player.skills.getList()[0] = AttackList.getData("捨て身").getInstance();
+        });
+        var (atk, dfn) = (Player.battleStatus.Atk, Player.battleStatus.Dfn);
+        PlainEnemies();
+        Player.battleStatus.Sp = 3;
+        Choose(2);
+        Menu();
+        Choose(0, Player.skills.getList(ActionType.Attack).FindIndex(a => a.name == "捨て身"));
+        Menu();
+        // 行動のたびに上がった分をターン終了でまとめて戻す
+        Assert.True(EngineLoop.Logs.Count(l => l.Contains("攻撃力が20%アップ")) > 2);
+        Assert.Equal((atk, dfn), (Player.battleStatus.Atk, Player.battleStatus.Dfn));
+        PlainEnemies();
+        Player.battleStatus.Sp = 0;
+        Choose(0);
+        Menu();
+        Assert.Equal((atk, dfn), (Player.battleStatus.Atk, Player.battleStatus.Dfn));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void DoomsDayTurnsTheUsersNextTaskIntoBurnDamageOfPowerTen()
+    {
+        Battle(0, () =>
+        {
+            SturdyAll();
+            Player.battleStatus.states.Clear();
+            Player.skills.getList()[0] = MagicList.getData("DOOMSDAY").getInstance();
+        });
+        PlainEnemies();
+        Player.battleStatus.Sat = 0;
+        Player.battleStatus.Sp = 30;
+        Choose(1, Player.skills.getList(ActionType.Magic).FindIndex(a => a.name == "DOOMSDAY"));
+        Menu();
+        Player.battleStatus.Sp = Player.skills.getList(ActionType.Attack)[0].cost + Player.battleStatus.costPenalty;
+        Choose(0);
+        Task next = Timeline.tasks.Last(t => t.user == Player);
+        next.target.element = ElementType.Crystal;
+        var damage = Find<TMP_Text>("UI/Damage");
+        Play.Until(() => damage.enabled);
+        Assert.Equal("DoomsDaySub", next.action.name);
+        Assert.Equal((int)(Calc.calcDamage(Player.battleStatus.Matk, next.target.battleStatus.Mdfn, Player.status.Size, 10) * 1.5), int.Parse(damage.text));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void HumanismHitsWhenTheCasterSpentNoLessThanTheEnemiesAfterIt()
+    {
+        Battle(0, () =>
+        {
+            SturdyAll();
+            Player.skills.getList()[0] = MagicList.getData("ヒューマニズム").getInstance();
+        });
+        PlainEnemies();
+        // 後に動く敵の行動は1つで、その時間と敵のSPが等しい
+        Task last = Timeline.tasks.Last();
+        Timeline.tasks.ForEach(t => t.time = t == last ? 1 : 90);
+        last.user.battleStatus.Sp = 1;
+        Player.battleStatus.Sp = 3;
+        Choose(1, Player.skills.getList(ActionType.Magic).FindIndex(a => a.name == "ヒューマニズム"));
+        Actor target = Timeline.tasks.Single(t => t.user == Player).target;
+        Menu();
+        Assert.Contains("人間性を胸に魔法を放つ！", EngineLoop.Logs);
+        Assert.True(target.battleStatus.Hp < target.battleStatus.MaxHp);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void PinakaYasakaniAndGungnirMoveTheirTaskAndRowUpAndTradeTimes()
+    {
+        foreach (string name in new[] { "ピナーカ", "ヤサカニ", "グングニル" })
+        {
+            Battle(0, () =>
+            {
+                SturdyAll();
+                Player.skills.getList()[0] = MagicList.getData(name).getInstance();
+            });
+            PlainEnemies();
+            for (int k = 0; k < Timeline.tasks.Count; k++)
+            {
+                Timeline.tasks[k].time = 90 - k;
+            }
+            Player.battleStatus.Sp = Player.skills.getList()[0].cost + Player.battleStatus.costPenalty;
+            Choose(1, Player.skills.getList(ActionType.Magic).FindIndex(a => a.name == name));
+            Task mine = Timeline.tasks.Last();
+            Play.Until(() => EngineLoop.Logs.Any(l => l.StartsWith("先手必勝！")));
+            Assert.Same(mine, Timeline.tasks[^2]);
+            Assert.Equal(Timeline.tasks.Select(t => t.time).OrderByDescending(t => t), Timeline.tasks.Select(t => t.time));
+            var rows = (List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(Find<TimelineView>("UI/Timeline"));
+            Assert.Equal(Timeline.tasks, rows.Select(r => r.GetTask()).Where(Timeline.tasks.Contains));
+            Menu();
+            Assert.Empty(EngineLoop.Errors);
+        }
+        // 離れた行の入れ替え（後ろの行を先に渡す）
+        var view = Find<TimelineView>("UI/Timeline");
+        var before = ((List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(view)).Select(r => r.GetTask()).ToList();
+        var swap = view.ReplaceAsync(before[3], before[1]);
+        Play.Until(() => swap.GetAwaiter().IsCompleted);
+        (before[1], before[3]) = (before[3], before[1]);
+        Assert.Equal(before, ((List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(view)).Select(r => r.GetTask()));
     }
 
     [Fact]

@@ -23,13 +23,13 @@ namespace BattleSkill
             foreach(Task tmp in args.timeline.tasks.ToArray()){
                 // At index 0 the task is already first, so nothing moves.
                 if(args.task == tmp &&i>0){
+                    var time = args.timeline.tasks[i-1].time;
                     args.timeline.tasks[i] = args.timeline.tasks[i-1];
-                    // These time assignments copy a task's own time to itself; only list positions
-                    // change.
-                    args.timeline.tasks[i].time = args.timeline.tasks[i-1].time;
+                    // The two tasks trade times too, so the times stay in slot order.
+                    args.timeline.tasks[i].time = args.task.time;
                     
                     args.timeline.tasks[i-1] = args.task;
-                    args.timeline.tasks[i-1].time = args.task.time;
+                    args.timeline.tasks[i-1].time = time;
                     break;
 
                     

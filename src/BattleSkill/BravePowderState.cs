@@ -14,17 +14,17 @@ namespace BattleSkill
         private int buff = 0;
 
         /// <summary>
-        /// Runs on every endTask call. buff holds the increase from the latest call, and endTurn
-        /// subtracts that amount.
+        /// Runs on every endTask call. buff adds up the increases of the turn's calls, and endTurn
+        /// subtracts the total.
         /// </summary>
         public override async UniTask endTask(StateArgs args)
         {
             var status = args.state.target.battleStatus;
-            // E.g. Atk 57: buff 11, Atk 68.
-            buff = (int)(status.Atk * 0.2);
+            // E.g. Atk 57: +11, Atk 68.
+            var add = (int)(status.Atk * 0.2);
             var before = status.Atk;
-            status.Atk += buff;
-            buff = status.Atk - before;
+            status.Atk += add;
+            buff += status.Atk - before;
             await args.logView.Show(string.Format("{0} の 攻撃力が20%アップ Atk:{1}", args.state.target.name, status.Atk));
         }
 
@@ -46,20 +46,20 @@ namespace BattleSkill
         private int buff = 0;
 
         /// <summary>
-        /// Same as BravePowderBuffState but +50%, e.g. Atk 57 gives buff 28 and Atk 85.
+        /// Same as BravePowderBuffState but +50%, e.g. Atk 57 gives +28 and Atk 85.
         /// </summary>
         public override async UniTask endTask(StateArgs args)
         {
             var status = args.state.target.battleStatus;
-            buff = (int)(status.Atk * 0.5);
+            var add = (int)(status.Atk * 0.5);
             var before = status.Atk;
-            status.Atk += buff;
-            buff = status.Atk - before;
+            status.Atk += add;
+            buff += status.Atk - before;
             await args.logView.Show(string.Format("{0} の 攻撃力が50%アップ Atk:{1}", args.state.target.name, status.Atk));
         }
 
         /// <summary>
-        /// Subtracts the latest stored increase and removes the state.
+        /// Subtracts the stored total increase and removes the state.
         /// </summary>
         public override async UniTask endTurn(StateArgs args)
         {

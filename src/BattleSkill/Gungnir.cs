@@ -21,10 +21,11 @@ namespace BattleSkill
                 // Swaps this task with the one just before it; a task already first is left in
                 // place.
                 if(args.task == tmp &&i>0){
+                    var time = args.timeline.tasks[i-1].time;
                     args.timeline.tasks[i] = args.timeline.tasks[i-1];
-                    args.timeline.tasks[i].time = args.timeline.tasks[i-1].time;
+                    args.timeline.tasks[i].time = args.task.time;
                     args.timeline.tasks[i-1] = args.task;
-                    args.timeline.tasks[i-1].time = args.task.time;
+                    args.timeline.tasks[i-1].time = time;
                     // Updates the view right after the swap and before the log line.
                     await args.timelineView.ReplaceAsync(args.task, args.timeline.tasks[i]);
 
@@ -49,6 +50,7 @@ namespace BattleSkill
             // Deals damage to the whole target team at once.
             var damage = await args.task.targetTeam.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal );
             await args.damageView.Show(damage);
+            await v;
         }
 
        

@@ -91,10 +91,9 @@ namespace BattleSkill
                     passed = true;
                 }
 
-                // Adds this task, not tmp, and checks the caster, so at most one entry ends up in
-                // the list.
-                if(passed && args.task.targetTeam.isMember(tmp.user) && !isInTasks(taskList, args.task.user)){
-                    taskList.Add(args.task);
+                // One task per target-team user, the first at or after this one.
+                if(passed && args.task.targetTeam.isMember(tmp.user) && !isInTasks(taskList, tmp.user)){
+                    taskList.Add(tmp);
                 }
 
             }
@@ -123,8 +122,7 @@ namespace BattleSkill
             if(p==null){
                 executedTime = args.task.time - args.task.user.battleStatus.Sp;
             }else{
-                // This is always 0, so the check below returns whenever ultSp is positive.
-                executedTime = p.time - p.time;
+                executedTime = p.time - p.user.battleStatus.Sp;
             }
 
             // When executedTime is lower, this returns with no damage and the effect is never

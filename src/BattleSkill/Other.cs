@@ -89,11 +89,12 @@ namespace BattleSkill
                 // then.
                 if (args.task == task && count > 0)
                 {
+                    var time = args.timeline.tasks[count - 1].time;
                     args.timeline.tasks[count] = args.timeline.tasks[count - 1];
-                    args.timeline.tasks[count].time = args.timeline.tasks[count - 1].time;
+                    args.timeline.tasks[count].time = args.task.time;
 
                     args.timeline.tasks[count - 1] = args.task;
-                    args.timeline.tasks[count - 1].time = args.task.time;
+                    args.timeline.tasks[count - 1].time = time;
 
                     // The view is updated before the break, so only one swap is ever animated.
                     await args.timelineView.ReplaceAsync(args.task, args.timeline.tasks[count]);
@@ -219,11 +220,12 @@ namespace BattleSkill
             {
                 if (args.task == task && count > 0)
                 {
+                    var time = args.timeline.tasks[count - 1].time;
                     args.timeline.tasks[count] = args.timeline.tasks[count - 1];
-                    args.timeline.tasks[count].time = args.timeline.tasks[count - 1].time;
+                    args.timeline.tasks[count].time = args.task.time;
 
                     args.timeline.tasks[count - 1] = args.task;
-                    args.timeline.tasks[count - 1].time = args.task.time;
+                    args.timeline.tasks[count - 1].time = time;
 
                     await args.timelineView.ReplaceAsync(args.task, args.timeline.tasks[count]);
                     break;

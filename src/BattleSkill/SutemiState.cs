@@ -36,7 +36,7 @@ namespace BattleSkill
         }
 
         /// <summary>
-        /// Restores the stats and logs them, but does not remove the state.
+        /// Restores the stats, logs them and removes the state.
         /// </summary>
         public override async UniTask endTurn(StateArgs args)
         {
@@ -46,6 +46,7 @@ namespace BattleSkill
             st.Dfn += ddebuff;
             await args.logView.Show($"{args.state.target.name}のデバフ解除！Atk:{st.Atk} " +
                    $"Dfn:{st.Dfn}");
+            args.state.target.RemState(args.state);
         }
     }
 }
