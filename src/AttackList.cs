@@ -25,8 +25,10 @@ public class AttackList : ScriptableObject
         _List = List;
     }
 
+    // One generator for every draw: generators made in the same clock tick share a seed.
+    static System.Random random = new System.Random();
+
     public static AttackData getRandomData(){
-        System.Random random = new System.Random();
         // On an empty list Next(0) returns 0 and the indexer throws.
         int index = random.Next(_List.Count);
         return _List[index];

@@ -49,10 +49,12 @@ public class BattleSetting : ScriptableObject
         FEdata = getRandomFE();
     }
 
+    // One generator for every draw: generators made in the same clock tick share a seed.
+    static System.Random random = new System.Random();
+
     Action getRandomAction()
     {
         ActionData action;
-        System.Random random = new System.Random();
         if (random.Next(100) < 50)
         {
             action = AttackList.getRandomData();

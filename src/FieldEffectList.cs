@@ -17,13 +17,15 @@ public class FieldEffectList : ScriptableObject
         // The FieldEffectList asset enabled last decides what the static methods see.
         _List = List;
     }
+    // One generator for every draw: generators made in the same clock tick share a seed.
+    static System.Random random = new System.Random();
+
     /// <summary>
     /// ランダムにFieldEffectDataを返す
     /// </summary>
     /// <returns>The random data.</returns>
     public static FieldEffectData getRandomData()
     {
-        System.Random random = new System.Random();
         // Next(Count) gives 0 to Count-1; on an empty list it gives 0 and the indexer throws.
         int index = random.Next(_List.Count);
         return _List[index];

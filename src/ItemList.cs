@@ -36,12 +36,14 @@ public class ItemList : ScriptableObject
         _List = List;
     }
 
+    // One generator for every draw: generators made in the same clock tick share a seed.
+    static System.Random random = new System.Random();
+
     /// <summary>
     /// The test battle draws its six random items here; an empty list throws at the index.
     /// </summary>
     public static ItemData getRandomData()
     {
-        System.Random random = new System.Random();
         int index = random.Next(_List.Count);
         return _List[index];
     }

@@ -23,13 +23,15 @@ public class MagicList : ScriptableObject
         _List = List;
     }
 
+    // One generator for every draw: generators made in the same clock tick share a seed.
+    static System.Random random = new System.Random();
+
     /// <summary>
     /// ランダムにMagicDataを返す
     /// </summary>
     /// <returns>The random data.</returns>
     public static MagicData getRandomData(){
-        System.Random random = new System.Random();
-        // A new generator is made on each call; on an empty list the indexer throws.
+        // On an empty list the indexer throws.
         int index = random.Next(_List.Count);
         return _List[index];
     }

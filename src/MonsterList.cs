@@ -44,16 +44,17 @@ public class MonsterList : ScriptableObject
         _List = List;
     }
 
+    // One generator for every draw: generators made in the same clock tick share a seed.
+    static System.Random random = new System.Random();
+
     public static Enemy GetRandomEnemy()
     {
-        var random = new System.Random();
         int ran = random.Next(_List.Count);
         return new Enemy(_List[ran]);
     }
 
     public static Enemy GetRandomEnemy(Period period)
     {
-        System.Random random = new System.Random();
         // Filters first, then picks within the filtered list; when no monster has that period,
         // Next(0) gives 0 and the indexer throws.
         List<MonsterData> tempList = GetEnemy(period);
@@ -63,7 +64,6 @@ public class MonsterList : ScriptableObject
 
     public static Enemy GetRandomEnemy(Rarity rarity)
     {
-        System.Random random = new System.Random();
         List<MonsterData> tempList = GetEnemy(rarity);
         int ran = random.Next(tempList.Count);
         return new Enemy(tempList[ran]);

@@ -39,13 +39,15 @@ public class SubMagicList : ScriptableObject
         throw new Exception("SubMagicDataが見つかりません(" + name + ")");
     }
 
+    // One generator for every draw: generators made in the same clock tick share a seed.
+    static System.Random random = new System.Random();
+
     /// <summary>
     /// On an empty list Next returns 0 and the indexer throws, so building any magic instance then
     /// fails too.
     /// </summary>
     public static SubMagicData getRandom()
     {
-        System.Random random = new System.Random();
         int index = random.Next(_List.Count);
         return _List[index];
     }

@@ -23,7 +23,7 @@ public class Tester : MonoBehaviour
 
     void Awake()
     {
-        floorManager = GameObject.Find("FloorManager").GetComponent<FloorManager>();
+        floorManager = GameObject.Find("FloorManager")?.GetComponent<FloorManager>();
 
         // Creates Floor state only when flagged first and no FloorManager is present.
         if(isFirst && floorManager is null)
@@ -35,7 +35,7 @@ public class Tester : MonoBehaviour
     void Update()
     {
         //デバッグ用
-        if(floorManager.isHandsChangable && clockSwitch != temp)
+        if(floorManager?.isHandsChangable == true && clockSwitch != temp)
         {
             // One step a frame: ChangeRoom shifts only by ±1.
             int dir = System.Math.Sign(clockSwitch - temp);
@@ -53,14 +53,14 @@ public class Tester : MonoBehaviour
             }
         }
 
-        if(floorManager.isOpenedStairs && nextFloorButton)
+        if(floorManager?.isOpenedStairs == true && nextFloorButton)
         {
             Floor.ClimbNewFloor();
             SceneManager.LoadScene("rogue");
         }
 
         //階段出現 同様に他に入る
-        if(floorManager.isAppearedBoss && bossEncountButton)
+        if(floorManager?.isAppearedBoss == true && bossEncountButton)
         {
             // The boss button also just climbs a floor here; no battle scene is loaded.
             Floor.ClimbNewFloor();

@@ -44,8 +44,10 @@ namespace BattleSystem {
 
         protected ActionScript script { get; }
 
+        // One generator for every draw: generators made in the same clock tick share a seed.
+        static System.Random rd = new System.Random();
+
         public void setAdditionalCost() {
-            System.Random rd = new System.Random();
             // The upper bound of Next is exclusive, so the surcharge runs from 0 to
             // maxAdditionalCost-1, and is always 0 when maxAdditionalCost is 0 or 1.
             additionalCost = rd.Next(0, maxAdditionalCost);

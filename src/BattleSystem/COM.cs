@@ -53,12 +53,14 @@ namespace BattleSystem {
 
         #region COMパターン
 
+        // One generator for every draw: generators made in the same clock tick share a seed.
+        static System.Random rand = new System.Random();
+
         (Action, Actor) pattern1(args args)
         {
             // Draws a second time when the first pick is Magic, with 70% odds. The redraw may land
             // on Magic again, so this only lowers how often Magic is chosen.
             var actions = pattern11(args);
-            System.Random rand = new System.Random();
 
             if (actions.Item1.type == ActionType.Magic && rand.Next(100) < 70) {
                 actions = pattern11(args);
@@ -70,7 +72,6 @@ namespace BattleSystem {
         (Action, Actor) pattern2(args args)
         {
             var actions = pattern11(args);
-            System.Random rand = new System.Random();
 
             // Same as pattern1, but here the redraw lowers how often Attack is chosen.
             if (actions.Item1.type == ActionType.Attack && rand.Next(100) < 70)
@@ -89,7 +90,6 @@ namespace BattleSystem {
             // empty and the indexing at the end throws.
             var list = args.enemy.skills.getList();
             var useActions = new List<Action>();
-            System.Random rand = new System.Random();
             for (var i = 0; i < list.Count; i++)
             {
                 if (args.enemy.battleStatus.Sp >= list[i].cost)
@@ -127,7 +127,6 @@ namespace BattleSystem {
             // per step.
             var list = args.enemy.skills.getList();
             var useActions = new List<Action>();
-            System.Random rand = new System.Random();
             for (var i = 0; i < list.Count; i++)
             {
                 if (args.enemy.battleStatus.Sp >= list[i].cost)
@@ -213,7 +212,6 @@ namespace BattleSystem {
             // throws at the index below rather than at Next.
             var list = args.enemy.skills.getList();
             var useActions = new List<Action>();
-            System.Random rand = new System.Random();
             for (var i = 0; i < list.Count; i++)
             {
                 if (args.enemy.battleStatus.Sp >= list[i].cost)

@@ -52,7 +52,7 @@ namespace BattleSystem
 
             // Added after the reset. The state is passed null as its task, so it is not tied to
             // any action.
-            this.AddState(new State(this, param.tokusei, null));
+            this.AddState(tokusei = new State(this, param.tokusei, null));
 
         }
 
