@@ -431,17 +431,18 @@ public class BattleTests
     {
         Battle(0, () =>
         {
-            SturdyAll();
+            SturdyAll(60);
             Player.battleStatus.states.Clear();
             Player.skills.getList()[0] = MagicList.getData("DOOMSDAY").getInstance();
+            Player.skills.getList()[1] = AttackList.getData("瞬撃").getInstance();
         });
         PlainEnemies();
         Player.battleStatus.Sat = 0;
         Player.battleStatus.Sp = 30;
         Choose(1, Player.skills.getList(ActionType.Magic).FindIndex(a => a.name == "DOOMSDAY"));
         Menu();
-        Player.battleStatus.Sp = Player.skills.getList(ActionType.Attack)[0].cost + Player.battleStatus.costPenalty;
-        Choose(0);
+        Player.battleStatus.Sp = 1 + Player.battleStatus.costPenalty;
+        Choose(0, Player.skills.getList(ActionType.Attack).FindIndex(a => a.name == "瞬撃"));
         Task next = Timeline.tasks.Last(t => t.user == Player);
         next.target.element = ElementType.Crystal;
         var damage = Find<TMP_Text>("UI/Damage");
