@@ -496,7 +496,7 @@ public class BattleTests
             Assert.Same(mine, Timeline.tasks[^2]);
             Assert.Equal(Timeline.tasks.Select(t => t.time).OrderByDescending(t => t), Timeline.tasks.Select(t => t.time));
             var rows = (List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(Find<TimelineView>("UI/Timeline"));
-            Assert.Equal(Timeline.tasks, rows.Select(r => r.GetTask()).Where(Timeline.tasks.Contains));
+            Assert.Equal(Timeline.tasks, rows.Select(r => r.GetTask()));
             Menu();
             Assert.Empty(EngineLoop.Errors);
         }

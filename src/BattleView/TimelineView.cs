@@ -259,11 +259,14 @@ namespace BattleView
 				// or at the end if none is.
 				if (timeline.tasks[i].time < player.battleStatus.Sp) {
 					await Insert(task, i);
+					// EndPredict found no row while this one was still focusing, so it goes now.
+					if (!predictTasks.Contains(task)) await Remove(task);
 					await end;
 					return;
 				}
 			}
 			await Insert(task, prefabs.Count);
+			if (!predictTasks.Contains(task)) await Remove(task);
 			await end;
 		}
 
