@@ -21,6 +21,7 @@ public class BattleTests
     static Player Player => (Player)GameHost.Setting.players.allMember[0];
     static List<Actor> Enemies => GameHost.Setting.enemies.allMember;
     static GameObject Selected => EventSystem.current.currentSelectedGameObject;
+    static List<Task> Rows => ((List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(Find<TimelineView>("UI/Timeline"))).Select(r => r.GetTask()).ToList();
     static bool InBattle => EngineLoop.ActiveSceneName == "BatteScene";
     static int Turns => EngineLoop.Logs.Count(l => l == "時間が動き出す！");
     static T Find<T>(string path) => GameObject.Find(path).GetComponent<T>();
@@ -495,18 +496,16 @@ public class BattleTests
             Play.Until(() => EngineLoop.Logs.Any(l => l.StartsWith("先手必勝！")));
             Assert.Same(mine, Timeline.tasks[^2]);
             Assert.Equal(Timeline.tasks.Select(t => t.time).OrderByDescending(t => t), Timeline.tasks.Select(t => t.time));
-            var rows = (List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(Find<TimelineView>("UI/Timeline"));
-            Assert.Equal(Timeline.tasks, rows.Select(r => r.GetTask()));
+            Assert.Equal(Timeline.tasks, Rows);
             Menu();
             Assert.Empty(EngineLoop.Errors);
         }
         // 離れた行の入れ替え（後ろの行を先に渡す）
-        var view = Find<TimelineView>("UI/Timeline");
-        var before = ((List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(view)).Select(r => r.GetTask()).ToList();
-        var swap = view.ReplaceAsync(before[3], before[1]);
+        List<Task> before = Rows;
+        var swap = Find<TimelineView>("UI/Timeline").ReplaceAsync(before[3], before[1]);
         Play.Until(() => swap.GetAwaiter().IsCompleted);
         (before[1], before[3]) = (before[3], before[1]);
-        Assert.Equal(before, ((List<TaskView>)GameHost.Field(typeof(TimelineView), "prefabs").GetValue(view)).Select(r => r.GetTask()));
+        Assert.Equal(before, Rows);
     }
 
     [Fact]
