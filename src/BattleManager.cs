@@ -176,14 +176,14 @@ internal class BattleManager : MonoBehaviour
                 }
                 if (result.type == ActionType.Item)
                 {
-                    Item y = result as Item;
+                    Item item = result as Item;
                     // An item loses one use as soon as it is chosen and is removed from the
                     // inventory when its uses reach zero.
-                    y.limit--;
-                    Debug.Log(string.Format("残り{0}回",y.limit));
-                    if (y.limit == 0)
+                    item.limit--;
+                    Debug.Log(string.Format("残り{0}回",item.limit));
+                    if (item.limit == 0)
                     {
-                        player.items.remAction(y);
+                        player.items.remAction(item);
                     }
                 }
                 //選択結果を追加
@@ -223,9 +223,9 @@ internal class BattleManager : MonoBehaviour
 
             for (int i = 0; i < preTaskList.Length; i++)
             {
-                Task atk = preTaskList[i];
-                ActionArgs args = new ActionArgs(atk, timeline, logView, timelineView, effectView, damageView, healView);
-                await atk.action.beforeExec(args);
+                Task task = preTaskList[i];
+                ActionArgs args = new ActionArgs(task, timeline, logView, timelineView, effectView, damageView, healView);
+                await task.action.beforeExec(args);
             }
 
             //タスク実行中はタイムラインに触れないように
@@ -263,7 +263,7 @@ internal class BattleManager : MonoBehaviour
                         await logView.Show((task.user.name + "の" + task.action.name + "が相殺がされた！"));
                         timelineView.SousaiAsync(task);
                         await task.action.OnSousai(args);
-                        await ExecState((state, hp) => state.OnSousai(task, hp));
+                        await ExecState((state, stateArgs) => state.OnSousai(task, stateArgs));
                         await circleEffect;
                         continue;
                     }
@@ -286,13 +286,13 @@ internal class BattleManager : MonoBehaviour
                     await timeline.fe.exec(args);
                 }
 
-                await ExecState((state, hp) => state.beforeTask(hp, task));
+                await ExecState((state, stateArgs) => state.beforeTask(stateArgs, task));
 
                 //スキルの効力発動
                 await task.action.exec(args);
 
-                await ExecState((state, rt) =>
-                    state.endTask(rt));
+                await ExecState((state, stateArgs) =>
+                    state.endTask(stateArgs));
 
                 timelineView.UnpickAsync(task);
             }
@@ -311,17 +311,17 @@ internal class BattleManager : MonoBehaviour
             }
 
             //ボスチェック
-            int check = 0;
+            int chuStateCount = 0;
             // Five or more ChuState states on the player end the battle as a win, with no rewards,
             // and return to Title.
             foreach (State i in player.battleStatus.states)
             {
                 if (i.name == "ChuState")
                 {
-                    check++;
+                    chuStateCount++;
                 }
             }
-            if (check >= 5)
+            if (chuStateCount >= 5)
             {
                 Debug.Log("おどってないよるをしらない！WIN！");
                 SceneManager.LoadScene("Title");

@@ -275,8 +275,8 @@ public class EventManager : MonoBehaviour
         for(int j = 0; j < shopItems.Length; j++)
         {
             // Types are drawn independently per slot, so duplicates are possible.
-            int genene = Random.Range(0, 100);
-            shopItems[j] = ShopItemList.GetRandomData(generateArr[genene]);
+            int tableIndex = Random.Range(0, 100);
+            shopItems[j] = ShopItemList.GetRandomData(generateArr[tableIndex]);
         }
 
         foreach(ShopItemData shopItemData in shopItems)

@@ -25,13 +25,13 @@ public class FEView : MonoBehaviour
 
     public void Show(Timeline timeline)
     {
-        FieldEffect TFE = timeline.fe;
+        FieldEffect fieldEffect = timeline.fe;
         // A new sprite is built from the texture on every call, pivoted at its bottom-left corner.
-        FEIcon.sprite = Sprite.Create(TFE.image, new Rect(0f, 0f, TFE.image.width, TFE.image.height), Vector2.zero);
+        FEIcon.sprite = Sprite.Create(fieldEffect.image, new Rect(0f, 0f, fieldEffect.image.width, fieldEffect.image.height), Vector2.zero);
         // Field-effect slots are shown one-based. Example: indices 0 and 3 display as "1, 4".
         List<int> progressTime = timeline.feIndex.ConvertAll<int>
                                            (x => x = x + 1);
         timeText.text = string.Join(", ", progressTime);
-        timeText.color = TFE.color;
+        timeText.color = fieldEffect.color;
     }
 }

@@ -57,15 +57,15 @@ public class MonsterList : ScriptableObject
     {
         // Filters first, then picks within the filtered list; when no monster has that period,
         // Next(0) gives 0 and the indexer throws.
-        List<MonsterData> tempList = GetEnemy(period);
-        int ran = random.Next(tempList.Count);
-        return new Enemy(tempList[ran]);
+        List<MonsterData> candidates = GetEnemy(period);
+        int ran = random.Next(candidates.Count);
+        return new Enemy(candidates[ran]);
     }
 
     public static Enemy GetRandomEnemy(Rarity rarity)
     {
-        List<MonsterData> tempList = GetEnemy(rarity);
-        int ran = random.Next(tempList.Count);
-        return new Enemy(tempList[ran]);
+        List<MonsterData> candidates = GetEnemy(rarity);
+        int ran = random.Next(candidates.Count);
+        return new Enemy(candidates[ran]);
     }
 }

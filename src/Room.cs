@@ -26,8 +26,8 @@ public class Room : MonoBehaviour
 
             // Snapshot of the offset; the loop resumes only when it differs, so turning back and
             // forth inside one frame causes no refresh.
-            int temp = Floor.GetChangeOfTime();
-            yield return new WaitUntil(() => Floor.GetChangeOfTime() != temp);
+            int changeOfTime = Floor.GetChangeOfTime();
+            yield return new WaitUntil(() => Floor.GetChangeOfTime() != changeOfTime);
         }
     }
 

@@ -73,8 +73,8 @@ public class RoomManager : MonoBehaviour
         }
 
         int sum = 0;
-        var array = new System.Collections.Generic.List<int>();
-        for(int i = 0; i < 12; i++) { array.Add(i); }
+        var freeRooms = new System.Collections.Generic.List<int>();
+        for(int i = 0; i < 12; i++) { freeRooms.Add(i); }
         foreach(var param in numberRanges)
         {
             int from = sum;
@@ -87,11 +87,11 @@ public class RoomManager : MonoBehaviour
             {
                 // Picking from the list of unused indices and removing it gives each room one
                 // event with no repeats.
-                int rndnum = UnityEngine.Random.Range(0, array.Count);
-                roomEvents[array[rndnum]].eventType = param.Item1;
-                roomEvents[array[rndnum]].eventSerial = UnityEngine.Random.Range(0, param.Item3);
+                int rndnum = UnityEngine.Random.Range(0, freeRooms.Count);
+                roomEvents[freeRooms[rndnum]].eventType = param.Item1;
+                roomEvents[freeRooms[rndnum]].eventSerial = UnityEngine.Random.Range(0, param.Item3);
 
-                array.RemoveAt(rndnum);
+                freeRooms.RemoveAt(rndnum);
             }
         }
 
@@ -103,13 +103,13 @@ public class RoomManager : MonoBehaviour
     {
         // A weighted table: each type index appears regeneRateWaight times, e.g. weights
         // {3,1,2,1,1} give 8 slots with monster at 3/8.
-        int[] array = new int[eventRanges.Sum(eventRanges => eventRanges.regeneRateWaight)];
+        int[] weightedTypes = new int[eventRanges.Sum(range => range.regeneRateWaight)];
         int j = 0;
         for(int i = 0; i < eventRanges.Length; i++)
         {
             for(int k = j; k < j + eventRanges[i].regeneRateWaight; k++)
             {
-                array[k] = i;
+                weightedTypes[k] = i;
             }
             j += eventRanges[i].regeneRateWaight;
         }
@@ -117,10 +117,10 @@ public class RoomManager : MonoBehaviour
         RoomEvent roomEvent = new RoomEvent();
         roomEvent.period = UnityEngine.Random.Range(-1, 2);
         roomEvent.fieldEffectData = FieldEffectList.getRandomData();
-        int num = array[UnityEngine.Random.Range(0, array.Length)];
-        roomEvent.eventType = num;
+        int eventType = weightedTypes[UnityEngine.Random.Range(0, weightedTypes.Length)];
+        roomEvent.eventType = eventType;
         // A type whose serial bound is 0 makes the range empty and the returned serial is 0.
-        roomEvent.eventSerial = UnityEngine.Random.Range(0, numberRanges.First(r => r.Item1 == num).Item3);
+        roomEvent.eventSerial = UnityEngine.Random.Range(0, numberRanges.First(r => r.Item1 == eventType).Item3);
 
         Floor.SetRoomEvent(roomNumber, roomEvent);
     }

@@ -134,9 +134,9 @@ class SelectMenu : MonoBehaviour
         playerName.text = players[index].name;
         playerType.text = typeList[index];
     }
-    void changeSelectedButton(int num)
+    void changeSelectedButton(int buttonIndex)
     {
-        PlayerObjects[num].Select();
+        PlayerObjects[buttonIndex].Select();
     }
 
 
@@ -151,7 +151,7 @@ class SelectMenu : MonoBehaviour
             // Uses integer spacing of 1200/(2n), starting at 750 minus half the total width. For n
             // = 3 the spacing is 200 and the start is 750 - 300 = 450, so the buttons sit at x
             // 450, 650 and 850, at y 350.
-            clone.GetComponent<RectTransform>().anchoredPosition = new Vector2((int)(750 - Players.Count * (1200 / (2 * Players.Count)) / 2 + i * (1200 / (2 * Players.Count))), 350);
+            clone.GetComponent<RectTransform>().anchoredPosition = new Vector2(750 - Players.Count * (1200 / (2 * Players.Count)) / 2 + i * (1200 / (2 * Players.Count)), 350);
         }
     }
 

@@ -50,13 +50,13 @@ public class SoundEffect : MonoBehaviour
         aus.Play();
     }
 
-    public AudioClip GetsoundEffect(string a)
+    public AudioClip GetsoundEffect(string soundName)
     {
         // Linear search; the first entry with a matching name wins, so duplicate names shadow
         // later ones.
         foreach (SoundDictionary i in soundEffectList)
         {
-            if (i.soundName == a)
+            if (i.soundName == soundName)
             {
                 return i.clip;
             }

@@ -15,7 +15,7 @@ public class Tester : MonoBehaviour
     /// The slider shows the target clock position; Update turns one step a frame toward it.
     /// </summary>
     [SerializeField] [Range(-1, 1)] int clockSwitch;
-    int temp;
+    int clockPosition;
     [SerializeField] bool nextFloorButton;
     [SerializeField] bool bossEncountButton;
 
@@ -35,12 +35,12 @@ public class Tester : MonoBehaviour
     void Update()
     {
         //デバッグ用
-        if(floorManager?.isHandsChangable == true && clockSwitch != temp)
+        if(floorManager?.isHandsChangable == true && clockSwitch != clockPosition)
         {
             // One step a frame: ChangeRoom shifts only by ±1.
-            int dir = System.Math.Sign(clockSwitch - temp);
+            int dir = System.Math.Sign(clockSwitch - clockPosition);
             floorManager.ChangeTime(dir);
-            temp += dir;
+            clockPosition += dir;
         }
 
         for(int i = 0; i < enterButtons.Length; i++)
