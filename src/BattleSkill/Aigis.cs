@@ -20,9 +20,9 @@ namespace BattleSkill
             //タスク時間を書き換え      
             int i = 0;
             // Iterates a snapshot so the list can be written inside the loop.
-            foreach(Task tmp in args.timeline.tasks.ToArray()){
+            foreach(Task task in args.timeline.tasks.ToArray()){
                 // At index 0 the task is already first, so nothing moves.
-                if(args.task == tmp &&i>0){
+                if(args.task == task &&i>0){
                     var time = args.timeline.tasks[i-1].time;
                     args.timeline.tasks[i] = args.timeline.tasks[i-1];
                     // The two tasks trade times too, so the times stay in slot order.

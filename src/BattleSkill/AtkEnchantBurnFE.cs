@@ -13,12 +13,10 @@ namespace BattleSkill
           
             await args.logView.Show("燃焼属性が付与される！");
 
-                ElementType element = ElementType.Burn;
-
                 // The burn element is set only when the task has no element yet; an existing
                 // element is left as is.
                 if(args.task.element == ElementType.Nomal){
-                    args.task.element = element;
+                    args.task.element = ElementType.Burn;
                 }else{
                     await args.logView.Show("しかし別の属性が付与されていた！");
                 }

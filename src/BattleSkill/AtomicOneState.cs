@@ -20,9 +20,8 @@ namespace BattleSkill
             var effectTask = args.effectView.Show(args.state.target, "CFXアトミックワン");
             await args.logView.Show("I am ...");
 
-            var task = args.state.task;
-            var Damage = await args.state.target.Damage(task, args, 0, 0, 0, 0, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.state.target.Damage(args.state.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            await args.damageView.Show(damage);
             args.state.target.RemState(args.state);
             await effectTask;
         }

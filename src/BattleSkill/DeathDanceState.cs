@@ -22,8 +22,8 @@ namespace BattleSkill
             await args.logView.Show("死へのリミットが迫る！");
             // The first timeline task is the damage source; fixed parameters 50, 50, target Size
             // and 20 set this hit.
-            var Damage = await args.state.target.Damage(args.timeline.tasks[0], args, 50, 50, args.state.target.battleStatus.Size, 20, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.state.target.Damage(args.timeline.tasks[0], args, 50, 50, args.state.target.battleStatus.Size, 20, ElementType.Nomal);
+            await args.damageView.Show(damage);
             args.state.target.RemState(args.state);
         }
     }

@@ -14,9 +14,8 @@ namespace BattleSkill
             await args.logView.Show(args.task.user.name + "に燃焼属性が付与される！");
 
 
-                ElementType element = ElementType.Burn;
                 if(args.task.user.element == ElementType.Nomal){
-                    args.task.user.element = element;
+                    args.task.user.element = ElementType.Burn;
 
                     StateData stateData = StateList.getData( "DfnEnchantBurnFEState");
                     State s = new State(args.task.user, stateData, args.task);

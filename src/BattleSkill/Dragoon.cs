@@ -47,19 +47,19 @@ namespace BattleSkill
                 swap  = (target+1+random.Next(taskIndex.Count-2))%taskIndex.Count;
             }
 
-            Task tmp = args.timeline.tasks[taskIndex[target]];
-            Task tmp2 = args.timeline.tasks[taskIndex[swap]];
+            Task targetTask = args.timeline.tasks[taskIndex[target]];
+            Task swapTask = args.timeline.tasks[taskIndex[swap]];
             // Times stay with the positions: each task takes the time of the slot it moves into.
-            int tmp3 = tmp.time;
-            int tmp4 = tmp2.time;
-            args.timeline.tasks[taskIndex[target]] = tmp2;
-            args.timeline.tasks[taskIndex[target]].time = tmp3;
+            int targetTime = targetTask.time;
+            int swapTime = swapTask.time;
+            args.timeline.tasks[taskIndex[target]] = swapTask;
+            args.timeline.tasks[taskIndex[target]].time = targetTime;
 
-            args.timeline.tasks[taskIndex[swap]] = tmp;
-            args.timeline.tasks[taskIndex[swap]].time = tmp4;
+            args.timeline.tasks[taskIndex[swap]] = targetTask;
+            args.timeline.tasks[taskIndex[swap]].time = swapTime;
 
             // Updates the timeline display after the model has changed.
-            await args.timelineView.ReplaceAsync(tmp, tmp2);
+            await args.timelineView.ReplaceAsync(targetTask, swapTask);
 
         }
 

@@ -11,8 +11,8 @@ namespace BattleSkill
             var sd = StateList.getData("DualProtectState");
             // Only applies the state. The reduction in the log text has to come from the state's
             // script.
-            var binary = new BattleSystem.State(args.task.user, sd,null);
-            args.task.user.AddState(binary);
+            var dualProtect = new BattleSystem.State(args.task.user, sd,null);
+            args.task.user.AddState(dualProtect);
 
 			var ef = args.effectView.Show(args.task.user, "CFXデュアルプロテクト");
 			await args.logView.Show("防御の構えをとる！");

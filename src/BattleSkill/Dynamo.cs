@@ -48,22 +48,22 @@ namespace BattleSkill
                 swap  = (target+1+random.Next(taskIndex.Count-2))%taskIndex.Count;
             }
 
-            Task tmp = args.timeline.tasks[taskIndex[target]];
-            Task tmp2 = args.timeline.tasks[taskIndex[swap]];
+            Task targetTask = args.timeline.tasks[taskIndex[target]];
+            Task swapTask = args.timeline.tasks[taskIndex[swap]];
             // Each task takes over the time of the slot it lands in, so the order of times on the
             // timeline stays the same.
-            int tmp3 = tmp.time;
-            int tmp4 = tmp2.time;
-            args.timeline.tasks[taskIndex[target]] = tmp2;
-            args.timeline.tasks[taskIndex[target]].time = tmp3;
+            int targetTime = targetTask.time;
+            int swapTime = swapTask.time;
+            args.timeline.tasks[taskIndex[target]] = swapTask;
+            args.timeline.tasks[taskIndex[target]].time = targetTime;
 
-            args.timeline.tasks[taskIndex[swap]] = tmp;
-            args.timeline.tasks[taskIndex[swap]].time = tmp4;
+            args.timeline.tasks[taskIndex[swap]] = targetTask;
+            args.timeline.tasks[taskIndex[swap]].time = swapTime;
 
             
             // The view is updated only after both list entries and their times have been
             // rewritten.
-            await args.timelineView.ReplaceAsync(tmp, tmp2);
+            await args.timelineView.ReplaceAsync(targetTask, swapTask);
 
         }
 

@@ -21,13 +21,11 @@ namespace BattleSkill
             if (n == 2)
             {
                 var effectTask = args.effectView.Show(args.state.target, "CFXFoursub");
-                var ac = args.logView.Show("フォーディメンションの遅延効果発動！");
-                await ac;
+                await args.logView.Show("フォーディメンションの遅延効果発動！");
 
                 var target = args.state.target;
-                var Damage = await target.Damage(args.state.task, args, 0, 0, 0, 0, ElementType.Nomal);
-                var DamageTask = args.damageView.Show(Damage);
-                await DamageTask;
+                var damage = await target.Damage(args.state.task, args, 0, 0, 0, 0, ElementType.Nomal);
+                await args.damageView.Show(damage);
 
                 var subFactor = 50;
                 var after = false;
@@ -49,8 +47,7 @@ namespace BattleSkill
                         // HP is lowered directly, so this extra loss skips Damage and every damage
                         // hook.
                         target.battleStatus.Hp -= subFactor;
-                        DamageTask = args.damageView.Show(new BattleSystem.Damage(target, subFactor));
-                        await DamageTask;
+                        await args.damageView.Show(new BattleSystem.Damage(target, subFactor));
                     }
                     if (count == 2)
                     {

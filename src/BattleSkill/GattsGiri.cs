@@ -14,16 +14,16 @@ namespace BattleSkill
             await args.logView.Show("敵のSPを力に技を放つ");
             // Only tasks before this one in the timeline count. The last matching task by the
             // target wins. If none match, sp stays 0 and the factor becomes 1.
-            var flag = true;
+            var isBefore = true;
             int sp = 0;
             foreach (BattleSystem.Task ts in args.timeline.tasks)
             {
                 if (args.task == ts)
                 {
-                    flag = false;
+                    isBefore = false;
                     continue;
                 }
-                if (flag)
+                if (isBefore)
                 {
                     if(args.task.target == ts.user)
                     {

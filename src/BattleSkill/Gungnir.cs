@@ -17,10 +17,10 @@ namespace BattleSkill
             //タスク時間を書き換え
             int i = 0;
             // Loops over a copy because entries are written during the loop.
-            foreach(Task tmp in args.timeline.tasks.ToArray()){
+            foreach(Task task in args.timeline.tasks.ToArray()){
                 // Swaps this task with the one just before it; a task already first is left in
                 // place.
-                if(args.task == tmp &&i>0){
+                if(args.task == task &&i>0){
                     var time = args.timeline.tasks[i-1].time;
                     args.timeline.tasks[i] = args.timeline.tasks[i-1];
                     args.timeline.tasks[i].time = args.task.time;

@@ -47,18 +47,18 @@ namespace BattleSkill
                 swap  = (target+1+random.Next(taskIndex.Count-2))%taskIndex.Count;
             }
 
-            Task tmp = args.timeline.tasks[taskIndex[target]];
-            Task tmp2 = args.timeline.tasks[taskIndex[swap]];
+            Task targetTask = args.timeline.tasks[taskIndex[target]];
+            Task swapTask = args.timeline.tasks[taskIndex[swap]];
             // Times stay in their slots while the tasks change places.
-            int tmp3 = tmp.time;
-            int tmp4 = tmp2.time;
-            args.timeline.tasks[taskIndex[target]] = tmp2;
-            args.timeline.tasks[taskIndex[target]].time = tmp3;
+            int targetTime = targetTask.time;
+            int swapTime = swapTask.time;
+            args.timeline.tasks[taskIndex[target]] = swapTask;
+            args.timeline.tasks[taskIndex[target]].time = targetTime;
 
-            args.timeline.tasks[taskIndex[swap]] = tmp;
-            args.timeline.tasks[taskIndex[swap]].time = tmp4;
+            args.timeline.tasks[taskIndex[swap]] = targetTask;
+            args.timeline.tasks[taskIndex[swap]].time = swapTime;
 
-            await args.timelineView.ReplaceAsync(tmp, tmp2);
+            await args.timelineView.ReplaceAsync(targetTask, swapTask);
 
         }
 
@@ -86,43 +86,43 @@ namespace BattleSkill
             int ultSp = 0;
 
             //行動側タスクリストを走査        
-            foreach(Task tmp in args.timeline.tasks){
-                if(args.task == tmp){
+            foreach(Task task in args.timeline.tasks){
+                if(args.task == task){
                     passed = true;
                 }
 
                 // One task per target-team user, the first at or after this one.
-                if(passed && args.task.targetTeam.isMember(tmp.user) && !isInTasks(taskList, tmp.user)){
-                    taskList.Add(tmp);
+                if(passed && args.task.targetTeam.isMember(task.user) && !isInTasks(taskList, task.user)){
+                    taskList.Add(task);
                 }
 
             }
 
-            foreach(Task tmp in taskList){
+            foreach(Task task in taskList){
                 // Sums time minus speed over the gathered tasks. Example: time 12 and Sp 5 add 7.
-                ultSp += (tmp.time - tmp.user.battleStatus.Sp);
+                ultSp += (task.time - task.user.battleStatus.Sp);
             }
 
             //先に行動するタスクをリストアップ
             passed = false;
-            Task p = null;
+            Task lastOwnTask = null;
             int executedTime = 0;
-                foreach(Task tmp in args.timeline.tasks){
+                foreach(Task task in args.timeline.tasks){
 
-                    if(args.task == tmp){
+                    if(args.task == task){
                     passed = true;
                 }
-                // p ends as the caster's last task at or after this one, which is never null
-                // because this task matches.
-                if(passed && tmp.user == args.task.user){
-                    p = tmp; 
+                // lastOwnTask ends as the caster's last task at or after this one, which is never
+                // null because this task matches.
+                if(passed && task.user == args.task.user){
+                    lastOwnTask = task; 
                 }
             }
 
-            if(p==null){
+            if(lastOwnTask==null){
                 executedTime = args.task.time - args.task.user.battleStatus.Sp;
             }else{
-                executedTime = p.time - p.user.battleStatus.Sp;
+                executedTime = lastOwnTask.time - lastOwnTask.user.battleStatus.Sp;
             }
 
             // When executedTime is lower, this returns with no damage and the effect is never

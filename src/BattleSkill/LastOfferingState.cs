@@ -21,10 +21,10 @@ namespace BattleSkill
                 await args.logView.Show("攻撃力50%アップ！");
                 // Example: Atk 135 gives buff 67 (truncated), so Atk becomes 202.
                 buff = (int)(st.Atk * 0.5f);
-                int a = st.Atk;
+                int beforeAtk = st.Atk;
                 st.Atk += buff;
                 // Stores the change actually applied, so endTurn subtracts exactly what was added.
-                buff = st.Atk - a;
+                buff = st.Atk - beforeAtk;
             }
 
             // Only the first call applies the buff; later calls just count.

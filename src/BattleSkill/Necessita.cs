@@ -20,13 +20,13 @@ namespace BattleSkill
         {
             await args.logView.Show("ネチェシタの効果によりタイムラインが書き換えられた！");
             // Holds timeline indices of tasks whose user belongs to the target team.
-            var sleeList = new List<int>();
+            var memberIndices = new List<int>();
             var count = 0;
             foreach (var task in args.timeline.tasks)
             {
                 if (args.task.targetTeam.isMember(task.user))
                 {
-                    sleeList.Add(count);
+                    memberIndices.Add(count);
                 }
                 count++;
 
@@ -35,14 +35,14 @@ namespace BattleSkill
             var rnd = new System.Random();
             // Fewer than two candidates means there is nothing to swap, so the skill only logs a
             // failure.
-            if (sleeList.Count < 2)
+            if (memberIndices.Count < 2)
             {
                 await args.logView.Show("敵の行動入れ替えに失敗");
                 return;
             }
-            var first = rnd.Next(sleeList.Count);
+            var first = rnd.Next(memberIndices.Count);
             var second = 0;
-            if (sleeList.Count == 2)
+            if (memberIndices.Count == 2)
             {
                 second = (first + 1) % 2;
             }
@@ -50,21 +50,21 @@ namespace BattleSkill
             {
                 // The offset runs 1 to Count-2, so second never equals first. With Count 4 and
                 // first 1, second is 2 or 3.
-                second = (first + 1 + rnd.Next(sleeList.Count - 2)) % sleeList.Count;
+                second = (first + 1 + rnd.Next(memberIndices.Count - 2)) % memberIndices.Count;
             }
 
             // タスク入れ替え
-            var firstPre = args.timeline.tasks[sleeList[first]];
-            var secondPre = args.timeline.tasks[sleeList[second]];
+            var firstPre = args.timeline.tasks[memberIndices[first]];
+            var secondPre = args.timeline.tasks[memberIndices[second]];
             // Read both times before overwriting, since the slots are reassigned below.
             var firstTime = firstPre.time;
             var secondTime = secondPre.time;
-            args.timeline.tasks[sleeList[first]] = secondPre;
+            args.timeline.tasks[memberIndices[first]] = secondPre;
             // The moved task takes the time of its new slot, so time order still matches list
             // order.
-            args.timeline.tasks[sleeList[first]].time = firstTime;
-            args.timeline.tasks[sleeList[second]] = firstPre;
-            args.timeline.tasks[sleeList[second]].time = secondTime;
+            args.timeline.tasks[memberIndices[first]].time = firstTime;
+            args.timeline.tasks[memberIndices[second]] = firstPre;
+            args.timeline.tasks[memberIndices[second]].time = secondTime;
             await args.timelineView.ReplaceAsync(firstPre, secondPre);
         }
         public override async UniTask exec(ActionArgs args)
@@ -74,10 +74,9 @@ namespace BattleSkill
 
             // All extra damage parameters are zero and the element is Nomal; the damage comes from
             // Damage itself.
-            var Damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
 
-            var DamageTask = args.damageView.Show(Damage);
-            await DamageTask;
+            await args.damageView.Show(damage);
             await efTask;
         }
     }

@@ -28,11 +28,11 @@ namespace BattleSkill
             var st = state.target.battleStatus;
             // Example: Atk 150 gives 7 (truncated); Atk under 20 gives nothing.
             buff = (int)(st.Atk * percentage / 100f);
-            int a = st.Atk;
+            int beforeAtk = st.Atk;
             st.Atk += buff;
             // buff holds only the latest gain; earlier gains stay on Atk and are never taken back
             // here.
-            buff = st.Atk - a;
+            buff = st.Atk - beforeAtk;
 
             await args.logView.Show(
                 $"{state.user.name} の 恩讐の彼方に 発動！"

@@ -19,8 +19,8 @@ namespace BattleSkill
         {
             var efTask = args.effectView.Show(args.task.target, "CFXペイン");
             await args.logView.Show("相手に苦痛を与える！");
-            var Damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            await args.damageView.Show(damage);
             await efTask;
         }
 
@@ -41,8 +41,8 @@ namespace BattleSkill
         {
             var efTask = args.effectView.Show(args.task.target, "CFXパッション");
             await args.logView.Show("苦難を受け入れ一撃を放つ！");
-            var Damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            await args.damageView.Show(damage);
             await efTask;
         }
 
@@ -63,8 +63,8 @@ namespace BattleSkill
         {
             var efTask = args.effectView.Show(args.task.target, "CFXフェレス");
             await args.logView.Show("光をも寄せ付けぬ一撃！");
-            var Damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            await args.damageView.Show(damage);
             await efTask;
         }
 
@@ -108,8 +108,8 @@ namespace BattleSkill
         {
             var efTask = args.effectView.Show(args.task.target, "CFXピナーカ");
             await args.logView.Show("シヴァの一撃が巻き起こる！");
-            var Damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            await args.damageView.Show(damage);
             await efTask;
         }
 
@@ -174,8 +174,8 @@ namespace BattleSkill
         {
             var efTask = args.effectView.Show(args.task.target, "CFXセブンスシン");
             await args.logView.Show("魔力を元に大罪を引き起こす！");
-            var Damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            await args.damageView.Show(damage);
             await efTask;
         }
 
@@ -238,8 +238,8 @@ namespace BattleSkill
         {
             var efTask = args.effectView.Show(args.task.target, "CFXヤサカニ");
             await args.logView.Show("神器の力を再現する！");
-            var Damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
-            await args.damageView.Show(Damage);
+            var damage = await args.task.target.Damage(args.task, args, 0, 0, 0, 0, ElementType.Nomal);
+            await args.damageView.Show(damage);
             // The state goes on the user, and only after the damage has been shown.
             var stateData = StateList.getData("YasakaniState");
             var state = new State(args.task.user, stateData, null);

@@ -22,13 +22,13 @@ namespace BattleSkill
                 // Example: Dfn 48 gives 9 (truncated); Dfn below 5 gives 0.
                 buff = (int)(st.Dfn * 0.2f);
                 mbuff = (int)(st.Mdfn * 0.2f);
-                int a = st.Dfn;
-                int b = st.Mdfn;
+                int beforeDfn = st.Dfn;
+                int beforeMdfn = st.Mdfn;
                 st.Dfn += buff;
                 st.Mdfn += mbuff;
                 // Keeps the applied difference, so endTurn restores the exact prior values.
-                buff = st.Dfn - a;
-                mbuff = st.Mdfn - b;
+                buff = st.Dfn - beforeDfn;
+                mbuff = st.Mdfn - beforeMdfn;
             }
 
             n++;

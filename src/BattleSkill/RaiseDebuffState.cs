@@ -22,14 +22,14 @@ namespace BattleSkill
                 // Example: Dfn 48 loses 9, leaving 39.
                 buff = (int)(st.Dfn * 0.2f);
                 mbuff = (int)(st.Mdfn * 0.2f);
-                int a = st.Dfn;
-                int b = st.Mdfn;
+                int beforeDfn = st.Dfn;
+                int beforeMdfn = st.Mdfn;
                 st.Dfn -= buff;
                 st.Mdfn -= mbuff;
                 // The stored amount is the actual drop, so adding it back restores the starting
                 // value.
-                buff = a - st.Dfn;
-                mbuff = b - st.Mdfn;
+                buff = beforeDfn - st.Dfn;
+                mbuff = beforeMdfn - st.Mdfn;
             }
 
             n++;

@@ -26,37 +26,37 @@ namespace BattleSkill
             {
                 case 0:
                     // Example: Atk 50 loses 15, leaving 35.
-                    int a0 = (int)(st.Atk * rate);
-                    int b0 = st.Atk;
-                    st.Atk -= a0;
-                    debuffs[index] = b0 - st.Atk;
+                    int atkDrop = (int)(st.Atk * rate);
+                    int beforeAtk = st.Atk;
+                    st.Atk -= atkDrop;
+                    debuffs[index] = beforeAtk - st.Atk;
 
                     await args.logView.Show($"{target.name}の攻撃力がさがった！");
                     break;
 
                 case 1:
-                    int a1 = (int)(st.Dfn * rate);
-                    int b1 = st.Dfn;
-                    st.Dfn -= a1;
-                    debuffs[index] = b1 - st.Dfn;
+                    int dfnDrop = (int)(st.Dfn * rate);
+                    int beforeDfn = st.Dfn;
+                    st.Dfn -= dfnDrop;
+                    debuffs[index] = beforeDfn - st.Dfn;
 
                     await args.logView.Show($"{target.name}の防御力がさがった！");
                     break;
 
                 case 2:
-                    int a2 = (int)(st.Matk * rate);
-                    int b2 = st.Matk;
-                    st.Matk -= a2;
-                    debuffs[index] = b2 - st.Matk;
+                    int matkDrop = (int)(st.Matk * rate);
+                    int beforeMatk = st.Matk;
+                    st.Matk -= matkDrop;
+                    debuffs[index] = beforeMatk - st.Matk;
 
                     await args.logView.Show($"{target.name}の魔法攻撃力がさがった！");
                     break;
 
                 case 3:
-                    int a3 = (int)(st.Mdfn * rate);
-                    int b3 = st.Mdfn;
-                    st.Mdfn -= a3;
-                    debuffs[index] = b3 - st.Mdfn;
+                    int mdfnDrop = (int)(st.Mdfn * rate);
+                    int beforeMdfn = st.Mdfn;
+                    st.Mdfn -= mdfnDrop;
+                    debuffs[index] = beforeMdfn - st.Mdfn;
 
                     await args.logView.Show($"{target.name}の魔法防御力がさがった！");
                     break;

@@ -22,13 +22,13 @@ namespace BattleSkill
                 // Example: Atk 41 gives 20 (truncated), leaving 21.
                 adebuff = (int)(st.Atk * 0.5f);
                 ddebuff = (int)(st.Dfn * 0.5f);
-                int a = st.Atk;
-                int d = st.Dfn;
+                int beforeAtk = st.Atk;
+                int beforeDfn = st.Dfn;
                 st.Atk -= adebuff;
                 st.Dfn -= ddebuff;
                  // Keeps the actual drop so endTurn can add exactly that much back.
-                 adebuff = a - st.Atk;
-                 ddebuff = d - st.Dfn;
+                 adebuff = beforeAtk - st.Atk;
+                 ddebuff = beforeDfn - st.Dfn;
                 await args.logView.Show($"{args.state.target.name}にデバフ！Atk:{st.Atk} " +
                     $"Dfn:{st.Dfn}");
             }

@@ -19,9 +19,9 @@ namespace BattleSkill
             {
                 // Example: Dfn 55 gives 11, so Dfn becomes 66.
                 buff = (int)(st.Dfn * 0.2f);
-                int a = st.Dfn;
+                int beforeDfn = st.Dfn;
                 st.Dfn += buff;
-                buff = st.Dfn - a;
+                buff = st.Dfn - beforeDfn;
 
                 await args.logView.Show($"防御力20%UP : Dfn{st.Dfn}");
             }

@@ -18,8 +18,7 @@ namespace BattleSkill
             if (n == 4)
             {
                 var effectTask = args.effectView.Show(args.state.target, "CFXDOOMSUB");
-                var ac = args.logView.Show("DoomsDayの遅延効果発動！");
-                await ac;
+                await args.logView.Show("DoomsDayの遅延効果発動！");
 
                 // The delayed attack runs as the 破滅の炎 magic, cast by the state's user at its
                 // target.
@@ -27,8 +26,7 @@ namespace BattleSkill
                 // A fresh Task and ActionArgs let exec run outside the timeline, sharing the
                 // current views.
                 var newArgs = new ActionArgs(new Task(next, args.state.user, args.state.target, null, null), args.timeline, args.logView, args.timelineView, args.effectView, args.damageView, args.healView);
-                var exec = next.exec(newArgs);
-                await exec;
+                await next.exec(newArgs);
                 // Removed only after the attack finishes, so it cannot fire twice.
                 args.state.target.RemState(args.state);
             }
