@@ -16,7 +16,7 @@ namespace BattleSystem {
             script = data.script;
             maxAdditionalCost = data.maxAdditionalCost;
             costPenalty = data.costPenalty;
-            Cost = data.cost;
+            baseCost = data.cost;
             factor = data.factor;
             effect = null;
         }
@@ -25,7 +25,7 @@ namespace BattleSystem {
         public string help { get; }
         public ActionType type { get; protected set; }
         public TargetType targetType { get; protected set; }
-        private int Cost;
+        private int baseCost;
         public int costPenalty { get; }
         public int maxAdditionalCost { get; }
         public int additionalCost { get; private set; }
@@ -38,7 +38,7 @@ namespace BattleSystem {
         /// <summary>
         /// The effective cost is the base cost plus the random surcharge from setAdditionalCost.
         /// </summary>
-        public int cost => additionalCost + Cost;
+        public int cost => additionalCost + baseCost;
 
         public GameObject effect { get; }
 

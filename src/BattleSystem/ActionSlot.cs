@@ -64,12 +64,12 @@ namespace BattleSystem {
         /// current surcharge.
         /// </summary>
         public int GetMinSp() {
-            int tokeru = actionSlot[0].cost;
+            int minCost = actionSlot[0].cost;
             foreach (Action it in actionSlot) {
-                if (tokeru >= it.cost)
-                    tokeru = it.cost;
+                if (minCost >= it.cost)
+                    minCost = it.cost;
             }
-            return tokeru;
+            return minCost;
         }
 
         public void ResetAdditionalCost() {

@@ -76,10 +76,10 @@ namespace BattleSystem {
             double elem = Calc.calcElement(Element, this.element);
             int par_sat = 100;
             System.Random rd = new System.Random();
-             int Sat = rd.Next(100);
+             int roll = rd.Next(100);
             // A critical hit happens when a roll of 0 to 99 is below Sat, so the default Sat of 5
             // gives a 5% chance. It adds par_sat percent, doubling the power: 40 becomes 80.
-            if (Sat < task.user.battleStatus.Sat)
+            if (roll < task.user.battleStatus.Sat)
             {
                 Debug.Log(">>>会心の一撃！<<<");
                 power += power * par_sat / 100;
@@ -87,22 +87,22 @@ namespace BattleSystem {
 
             // The element multiplier is applied after the critical, and the result is truncated
             // toward zero.
-            int mukou = (int) (power * elem);
+            int damage = (int) (power * elem);
 
             // The states are copied to arrays so a state can add or remove states while its hook
             // runs. Attacker hooks run before defender hooks.
             foreach (State state in task.user.battleStatus.states.ToArray()) {
-                mukou = await state.OnDealDamage(state, task, args, mukou);
+                damage = await state.OnDealDamage(state, task, args, damage);
             }
 
             foreach (State state in this.battleStatus.states.ToArray()) {
-                mukou = await state.OnReciveDamage(state, task, args, mukou);
+                damage = await state.OnReciveDamage(state, task, args, damage);
             }
 
             int beforeHP = battleStatus.Hp;
             // Clamped at 0, so the reported damage never exceeds the HP that was left. A negative
-            // mukou heals, again clamped at MaxHp, and then the Damage constructor throws.
-            battleStatus.Hp -= mukou;
+            // damage heals, again clamped at MaxHp, and then the Damage constructor throws.
+            battleStatus.Hp -= damage;
 
             return new Damage(this, beforeHP - battleStatus.Hp);
         }

@@ -16,8 +16,7 @@ namespace BattleSystem
             // Example: atk 100, dfn 50, size 5, factor 10 gives (100+25)*10/50+1 = 26. With dfn 0
             // the float division yields infinity, and the int cast of that is not meaningful. A
             // factor of 0 always yields 1.
-            int ret = (int)(((float)atk / dfn * 50f + size * 5f) * factor / 50f + 1);
-            return ret;
+            return (int)(((float)atk / dfn * 50f + size * 5f) * factor / 50f + 1);
         }
 
         public static double calcElement(ElementType uesrElement, ElementType targetElement)
@@ -32,8 +31,8 @@ namespace BattleSystem
             // Cyclic advantage across three element values. A difference of 0 gives 1.5^0 = 1. The
             // other offsets give 1.5 or 1/1.5, depending on (4+d)%3. The +4 keeps the left side of
             // % non-negative for d ≥ -4.
-            double output = (4 + (int)uesrElement - (int)targetElement) % 3 - 1;
-            return System.Math.Pow(1.5, output);
+            double exponent = (4 + (int)uesrElement - (int)targetElement) % 3 - 1;
+            return System.Math.Pow(1.5, exponent);
         }
 
 

@@ -79,11 +79,11 @@ namespace RogueSystem
         public static ShopItemData GetRandomData(ItemType itemType)
         {
             List<ShopItemData> list = GetShopItem(itemType);//まず一つの項目を取り出す
-            // Random.Range with ints excludes the maximum, so num is 0 to Count-1.
-            int num = Random.Range(0, list.Count);//リストの要素数からランダム数値作る
+            // Random.Range with ints excludes the maximum, so index is 0 to Count-1.
+            int index = Random.Range(0, list.Count);//リストの要素数からランダム数値作る
 
             // Throws if the type has no entries, because Count is 0.
-            return list[num];
+            return list[index];
         }
     }
 
