@@ -87,15 +87,14 @@ public class AllActorsView : MonoBehaviour {
 
             // The HP bar is placed from the slot position before the height change, and hpOffset
             // then makes up for the raised sprite.
-            var hp = Instantiate(EnemyHPBarPrefab,Get2DPosition(enemyActor.transform.position),Quaternion.Euler(Vector3.zero),parent); 
+            var hpBar = Instantiate(EnemyHPBarPrefab,Get2DPosition(enemyActor.transform.position),Quaternion.Euler(Vector3.zero),parent); 
             enemyActor.transform.localScale = new Vector3(bossScale,bossScale,bossScale);
             enemyActor.transform.position = pos;
-            RectTransform hprt = hp.rt;
-            hprt.localPosition += new Vector3(0,hpOffset,0);
-            hp.SetElement(enemies.allMember[i].element);
+            hpBar.rt.localPosition += new Vector3(0,hpOffset,0);
+            hpBar.SetElement(enemies.allMember[i].element);
             enemiesView.Add(new ActorView(
                                 enemies.allMember[i],enemyActor,
-                                enemies.allMember[i].img,ActorMaterial,hp)
+                                enemies.allMember[i].img,ActorMaterial,hpBar)
                                 );
         }
     }

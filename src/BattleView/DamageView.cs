@@ -56,13 +56,11 @@ namespace BattleView
 
         public async UniTask Show(List<BattleSystem.Damage> list)
         {
-            List<UniTask> taskList = new List<UniTask>();
-
-            foreach (BattleSystem.Damage a in list)
+            foreach (BattleSystem.Damage dmg in list)
             {
                 // Entries play one after another, not in parallel, so each number finishes before
                 // the next bar starts.
-                await ShowDamage(a);
+                await ShowDamage(dmg);
             }
         }
 
@@ -75,8 +73,7 @@ namespace BattleView
             int afterHp = actor.battleStatus.Hp;
             await actorsView.getActorView(actor).hpBar.ChangeHPBar(actor.battleStatus.MaxHp, beforeHp, afterHp);
             SetPosition(dmg.target);
-            string text = dmg.value.ToString();
-            SetText(text);
+            SetText(dmg.value.ToString());
             SetActive(true);
             soundEffect.callSE("ダメージ");
             // Jumps 30 up, then five 8-unit steps down and 10 back up, ending exactly at the start

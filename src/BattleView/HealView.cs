@@ -53,9 +53,9 @@ namespace BattleView
 
         public async UniTask Show(List<BattleSystem.Damage> list)
         {
-            foreach (BattleSystem.Damage a in list)
+            foreach (BattleSystem.Damage heal in list)
             {
-                await ShowHeal(a);
+                await ShowHeal(heal);
             }
         }
 
@@ -68,8 +68,7 @@ namespace BattleView
             int afterHp = actor.battleStatus.Hp;
             await actorsView.getActorView(actor).hpBar.ChangeHPBar(actor.battleStatus.MaxHp, beforeHp, afterHp);
             SetPosition(heal.target);
-            string text = heal.value.ToString();
-            SetText(text);
+            SetText(heal.value.ToString());
             SetActive(true);
             // Plays the same sound as damage.
             soundEffect.callSE("ダメージ");

@@ -38,8 +38,8 @@ namespace BattleView
             {
                 img.fillAmount = Mathf.Lerp(beforePer, afterPer, (Time.time - startTime) / animationSpeed);
                 // The shown number follows the fill: maxHP 100 at fill 0.455 shows 46.
-                float offset = img.fillAmount * maxHP;
-                currentHpText.text = Mathf.Round(offset).ToString();
+                float shownHp = img.fillAmount * maxHP;
+                currentHpText.text = Mathf.Round(shownHp).ToString();
                 await UniTask.Delay(30, DelayType.DeltaTime, PlayerLoopTiming.Update, new CancellationToken());
             }
             img.fillAmount = afterPer;
@@ -54,9 +54,9 @@ namespace BattleView
 
         public void SetCharaImage(Texture2D charaimg)
         {
-            Sprite img = Sprite.Create(charaimg, new Rect(0, 0, charaimg.width, charaimg.height), Vector2.zero);
+            Sprite sprite = Sprite.Create(charaimg, new Rect(0, 0, charaimg.width, charaimg.height), Vector2.zero);
             // Expects a "Chara" child two levels above this bar.
-            gameObject.transform.parent.transform.parent.Find("Chara").GetComponent<Image>().sprite = img;
+            gameObject.transform.parent.transform.parent.Find("Chara").GetComponent<Image>().sprite = sprite;
         }
     }
 }

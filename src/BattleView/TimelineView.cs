@@ -157,13 +157,12 @@ namespace BattleView
 			insertPrefabCount = 0;
 			// Existing rows shift before the new view joins the list, so it does not react to its
 			// own insertion.
-			foreach (TaskView s in prefabs)
-				list.Add(s.InsertedAsync(index));
+			foreach (TaskView tv in prefabs)
+				list.Add(tv.InsertedAsync(index));
 
 			prefabs.Insert(index, view);
 			await UniTask.WhenAll(list);
-			UniTask anim = view.InsertAsync();
-			await anim;
+			await view.InsertAsync();
 			await UpdateFEAsync();
 		}
 		/// <summary>
@@ -185,7 +184,7 @@ namespace BattleView
 
 			// The removal animation is started first and runs alongside the shifts of the
 			// remaining rows.
-			UniTask task1 = UITask.RemoveAsync();
+			UniTask removal = UITask.RemoveAsync();
 			List<UniTask> tasks = new List<UniTask>();
 
 			foreach (TaskView tv in prefabs) {
@@ -194,7 +193,7 @@ namespace BattleView
 			foreach (UniTask t in tasks) {
 				await t;
 			}
-			await task1;
+			await removal;
 			Destroy(UITask.gameObject);
 			await UpdateFEAsync();
 		}

@@ -76,8 +76,7 @@ namespace BattleView
 
 			// Surplus buttons are hidden, so a later call with a longer slot list shows them again.
 			for (int i = command.Count - 1; i >= slot.Count; i--) {
-				Button b = command[i];
-				b.gameObject.SetActive(false);
+				command[i].gameObject.SetActive(false);
 			}
 		}
 

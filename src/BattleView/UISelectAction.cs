@@ -148,9 +148,9 @@ namespace BattleView {
                 UndoCommand(item);
                 WaitMagEffectCon.loop = false;
                 //残っているバックボタンを選択させない
-                foreach (Button obj in currentbutton.transform.parent.GetComponentsInChildren<Button>()) {
+                foreach (Button button in currentbutton.transform.parent.GetComponentsInChildren<Button>()) {
 
-                    obj.interactable = false;
+                    button.interactable = false;
                 }
 
                 // Setting this releases the wait in waitbutton, and SelectAction then returns the

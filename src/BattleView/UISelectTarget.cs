@@ -29,11 +29,11 @@ namespace BattleView
         bool DSR1flag = true;
         bool DualShockLeftFlag = true;
         bool DualShockRightFlag = true;
-        bool flag;
+        bool operatable;
 
 
         public void changeflag(bool is_operatable) {
-            flag = is_operatable;
+            operatable = is_operatable;
         }
 
         /// <summary>
@@ -43,9 +43,9 @@ namespace BattleView
         {
             Debug.Log(enemies);
             this.enemies = enemies;
-            if (!flag)
+            if (!operatable)
             {
-                flag = true;
+                operatable = true;
             }
         }
 
@@ -67,7 +67,7 @@ namespace BattleView
             if (trueIndex < 0) trueIndex += enemies.Count;
             int[] order = { 4, 2, 0, 1, 3 };
             int coutable = 0;
-            for (int i = 0; i < 5; i++) {
+            for (int i = 0; i < order.Length; i++) {
                 if (order[i] >= enemies.Count) continue;
 
                 if (trueIndex == coutable) return order[i];
@@ -93,7 +93,7 @@ namespace BattleView
                 // The DSLR axis counts as a step only at exactly -1 or 1, so partial stick tilt is
                 // ignored.
                 float ds = Input.GetAxis("DSLR");
-                if (flag)
+                if (operatable)
                 {
                     if (Input.GetKey(KeyCode.A) && leftflag)
                     {
