@@ -1,4 +1,4 @@
-// The battle rules that every job rests on, through the game's own classes.
+// The battle rules that the scenes rest on, through the game's own classes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -20,13 +20,13 @@ namespace BattleView
         /// <summary>
         /// maxSp only rises, so it shows the highest SP seen, not a cap.
         /// </summary>
-        public void SetSpUI(int SpUI)
+        public void SetSpUI(int sp)
         {
-            if(maxSp < SpUI)
+            if(maxSp < sp)
             {
-                maxSp = SpUI;
+                maxSp = sp;
             }
-            SpUIText.text = string.Format("{0}\n {1}", SpUI, maxSp);
+            SpUIText.text = string.Format("{0}\n {1}", sp, maxSp);
         }
     }
 }

@@ -80,9 +80,9 @@ namespace BattleView
 			}
 		}
 
-		public void setActive(bool boolean)
+		public void setActive(bool active)
 		{
-			this.canvas.enabled = boolean;
+			this.canvas.enabled = active;
 		}
 	}
 }
