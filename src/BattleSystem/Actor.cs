@@ -51,6 +51,10 @@ namespace BattleSystem {
             return new Damage(this, battleStatus.Hp - beforeHP);
         }
 
+        // One generator for every roll: generators made in the same clock tick share a seed, and
+        // Team.Damage rolls for each member in one go.
+        static System.Random rd = new System.Random();
+
         /// <summary>
         /// A zero argument means the default: stats come from the user and this actor, using
         /// Atk/Dfn for attacks and Matk/Mdfn for magic. Other action types use 0 unless values are
@@ -75,7 +79,6 @@ namespace BattleSystem {
             int power = Calc.calcDamage(Atk, Dfn, Size, Factor);
             double elem = Calc.calcElement(Element, this.element);
             int par_sat = 100;
-            System.Random rd = new System.Random();
              int roll = rd.Next(100);
             // A critical hit happens when a roll of 0 to 99 is below Sat, so the default Sat of 5
             // gives a 5% chance. It adds par_sat percent, doubling the power: 40 becomes 80.
